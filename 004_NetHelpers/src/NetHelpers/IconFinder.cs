@@ -1,0 +1,42 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Drawing;
+using System.IO;
+
+namespace NetHelpers {
+  public static class IconFinder {
+    const uint SHGFI_ICON = 0X100;
+    const uint SHGFI_LARGEICON = 0X0;
+    const uint SHGFI_SMALLICON = 0X1;
+    const uint SHGFI_USEFILEATTRIBUTES = 0X10;
+    const uint FILE_ATTRIBUTE_NORMAL = 0X80;
+
+    public static Icon GetFileIcon(string fileName, bool largeIcon) {
+      string ext = Path.GetExtension(fileName);
+      // Only the extension matters; with SHGFI_USEFILEATTRIBUTES the file need not exist.
+      fileName = "*" + ext;
+      SHFILEINFO shinfo = new SHFILEINFO();
+
+      if (largeIcon) {
+        SHGetFileInfo(fileName, FILE_ATTRIBUTE_NORMAL, ref shinfo, (uint)Marshal.SizeOf(shinfo), SHGFI_USEFILEATTRIBUTES | SHGFI_ICON | SHGFI_LARGEICON);
+      }
+
+      else {
+        SHGetFileInfo(fileName, FILE_ATTRIBUTE_NORMAL, ref shinfo, (uint)Marshal.SizeOf(shinfo), SHGFI_USEFILEATTRIBUTES | SHGFI_ICON | SHGFI_SMALLICON);
+      }
+
+      // The call's result is ignored; if no icon came back, hIcon stays zero, FromHandle throws
+      // and null is returned.
+      try {
+        return Icon.FromHandle(shinfo.hIcon);
+      } catch {
+        return null;
+      }
+    }
+
+    [DllImport("shell32.dll")]
+    private static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes,
+                                               ref SHFILEINFO psfi, uint cbSizeFileInfo,
+                                               uint uFlags);
+  }
+}
