@@ -40,3 +40,16 @@ namespace NetHelpers {
                                                uint uFlags);
   }
 }
+
+namespace NetHelpers {
+  [StructLayout(LayoutKind.Sequential)]
+  public struct SHFILEINFO {
+    public IntPtr hIcon;
+    public int iIcon;
+    public uint dwAttributes;
+    [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+    public string szDisplayName;
+    [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
+    public string szTypeName;
+  }
+}
