@@ -64,7 +64,7 @@ namespace WelneVik
         /// <summary>
         /// This holds the current sort mode, and header clicks toggle it.
         /// </summary>
-        private SearchItem.ComparisonType _compareType = SearchItem.ComparisonType.NameAsc;
+        private SearchItem.ComparisonType _compareType = SearchItem.ComparisonType.NameAcc;
         #endregion Members
 
         public Form1()
@@ -122,7 +122,7 @@ namespace WelneVik
                 column.HeaderText = Helpers.GetResourceString("IDS_FILENAME");
             }
             
-            var columnSize = dgDeleted.Columns["Size"];
+            var columnSize = dgDeleted.Columns["FSize"];
             if (columnSize != null)
             {
                 columnSize.HeaderText = Helpers.GetResourceString("IDS_SIZE");
@@ -504,8 +504,15 @@ namespace WelneVik
             }
 
             bool isChecked = Convert.ToBoolean(dgDeleted.Rows[e.RowIndex].Cells[e.ColumnIndex].Value);
-            // This redraws the editing checkbox with the value just committed.
-            dgDeleted.RefreshEdit();
+            // This redraws the editing checkbox with the value just committed. Mono's grid has no
+            // editing control for a check box cell and throws here instead; the value stands.
+            try
+            {
+                dgDeleted.RefreshEdit();
+            }
+            catch (InvalidOperationException)
+            {
+            }
 
             if (isChecked)
             {
@@ -646,24 +653,24 @@ namespace WelneVik
                     switch (e.ColumnIndex)
                     {
                         case 2: //File Name column                            
-                            _compareType = _compareType == SearchItem.ComparisonType.NameAsc
-                                ? SearchItem.ComparisonType.NameDesc
-                                : SearchItem.ComparisonType.NameAsc;
-                            break;
-                        case 4:
-                            _compareType = _compareType == SearchItem.ComparisonType.PathAsc
-                                ? SearchItem.ComparisonType.PathDesc
-                                : SearchItem.ComparisonType.PathAsc;
-                            break;
-                        case 3:
-                            _compareType = _compareType == SearchItem.ComparisonType.DateAsc
-                                ? SearchItem.ComparisonType.DateDesc
-                                : SearchItem.ComparisonType.DateAsc;
+                            _compareType = _compareType == SearchItem.ComparisonType.NameAcc
+                                ? SearchItem.ComparisonType.NameDec
+                                : SearchItem.ComparisonType.NameAcc;
                             break;
                         case 5:
-                            _compareType = _compareType == SearchItem.ComparisonType.SizeAsc
-                                ? SearchItem.ComparisonType.SizeDesc
-                                : SearchItem.ComparisonType.SizeAsc;
+                            _compareType = _compareType == SearchItem.ComparisonType.PathAcc
+                                ? SearchItem.ComparisonType.pathDec
+                                : SearchItem.ComparisonType.PathAcc;
+                            break;
+                        case 3:
+                            _compareType = _compareType == SearchItem.ComparisonType.DateAcc
+                                ? SearchItem.ComparisonType.DateDec
+                                : SearchItem.ComparisonType.DateAcc;
+                            break;
+                        case 4:
+                            _compareType = _compareType == SearchItem.ComparisonType.SizeAcc
+                                ? SearchItem.ComparisonType.SizeDec
+                                : SearchItem.ComparisonType.SizeAcc;
                             break;
                         default:
                             dgDeleted.ClearSelection();
@@ -672,7 +679,7 @@ namespace WelneVik
                 }
                 else
                 {
-                    _compareType = SearchItem.ComparisonType.NameAsc;
+                    _compareType = SearchItem.ComparisonType.NameAcc;
                 }
 
                 // Every item gets the same ComparisonMethod before sorting, so all comparisons in
@@ -1094,7 +1101,9 @@ namespace WelneVik
             // itself only on its early exits.
             ShowLoader(false);
 
-            dgDeleted.FirstDisplayedCell = dgDeleted.CurrentCell;
+            // Mono's grid throws for a null FirstDisplayedCell, which .NET takes as no change.
+            if (dgDeleted.CurrentCell != null)
+                dgDeleted.FirstDisplayedCell = dgDeleted.CurrentCell;
             dgDeleted.Focus();
             try
             {

@@ -43,3 +43,59 @@ void *SHGetFileInfo(const char *path, unsigned int attributes, SHFILEINFO *info,
   GdipDisposeImage(bitmap);
   return info->hIcon ? (void *)1 : NULL;
 }
+
+#include <stdlib.h>
+#include <string.h>
+#include <unistd.h>
+
+typedef unsigned short wchar16;
+
+/* Splits a UTF-16 command line as Windows does: white space separates arguments, quotes group,
+   2n backslashes before a quote give n and the quote counts, 2n+1 give n and a literal quote, and
+   "" inside quotes is a literal quote. The array and its strings come back in one malloc'd block,
+   which Marshal.FreeHGlobal releases. An empty line gives the program's own path. */
+wchar16 **CommandLineToArgvW(const wchar16 *line, int *count) {
+  size_t len = 0, i, argc = 0, slots;
+  wchar16 exe[4096];
+  if (line == NULL || line[0] == 0) {
+    char path[4096];
+    ssize_t n = readlink("/proc/self/exe", path, sizeof(path) - 1);
+    if (n < 0) n = 0;
+    for (i = 0; i < (size_t)n; i++) exe[i] = (unsigned char)path[i];
+    exe[n] = 0;
+    line = exe;
+  }
+  while (line[len]) len++;
+  slots = len / 2 + 2;
+  wchar16 **argv = malloc(slots * sizeof(wchar16 *) + (len + slots) * sizeof(wchar16));
+  if (argv == NULL) return NULL;
+  wchar16 *out = (wchar16 *)(argv + slots);
+  const wchar16 *p = line;
+  for (;;) {
+    while (*p == ' ' || *p == '\t') p++;
+    if (*p == 0) break;
+    argv[argc++] = out;
+    int quoted = 0;
+    while (*p && (quoted || (*p != ' ' && *p != '\t'))) {
+      if (*p == '\\') {
+        size_t n = 0;
+        while (*p == '\\') { n++; p++; }
+        if (*p == '"') {
+          for (i = 0; i < n / 2; i++) *out++ = '\\';
+          if (n % 2) { *out++ = '"'; p++; }
+        } else {
+          for (i = 0; i < n; i++) *out++ = '\\';
+        }
+      } else if (*p == '"') {
+        if (quoted && p[1] == '"') { *out++ = '"'; p += 2; }
+        else { quoted = !quoted; p++; }
+      } else {
+        *out++ = *p++;
+      }
+    }
+    *out++ = 0;
+  }
+  argv[argc] = NULL;
+  *count = (int)argc;
+  return argv;
+}

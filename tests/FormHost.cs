@@ -1,0 +1,117 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Suite.Tests
+{
+    /// <summary>Drives the programs' forms under Xvfb: private parts by name, a pumped wait.</summary>
+    static class FormHost
+    {
+        /// <summary>Points ApplicationData at a new folder, as XDG_CONFIG_HOME does under Mono.</summary>
+        public static string NewAppData()
+        {
+            string dir = Catalogue.NewFolder();
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
+            Assert.Equal(dir, Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
+            return dir;
+        }
+
+        public static T Get<T>(object target, string name)
+        {
+            var field = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            return (T)field.GetValue(target);
+        }
+
+        public static object Call(object target, string name, params object[] args)
+        {
+            var method = target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            return method.Invoke(target, args);
+        }
+
+        public static void Until(Func<bool> done, int seconds = 20)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(watch.Elapsed.TotalSeconds < seconds, "timed out");
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        public static void Pump(int milliseconds)
+        {
+            var watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        public static void ClickHeader(DataGridView grid, int column)
+        {
+            grid.GetType().GetMethod("OnColumnHeaderMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(column, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
+        }
+
+        /// <summary>
+        /// The programs start the engine from Application.StartupPath, which in a test run is the
+        /// test host's folder: the engine stand-in goes there under the given names while the test
+        /// runs. Gives its emptied log.
+        /// </summary>
+        public static string PlaceEngine(params string[] names)
+        {
+            foreach (string name in names)
+            {
+                string target = Path.Combine(Application.StartupPath, name);
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EngineStandIn.exe"), target, true);
+                Placed.Add(target);
+            }
+            string log = Path.Combine(Application.StartupPath, "engine.log");
+            File.Delete(log);
+            Placed.Add(log);
+            return log;
+        }
+
+        static readonly System.Collections.Generic.List<string> Placed = new System.Collections.Generic.List<string>();
+
+        public static void RemoveEngine()
+        {
+            Placed.ForEach(File.Delete);
+            Placed.Clear();
+        }
+
+        public static string[] WaitForLog(string log, string program)
+        {
+            Until(() => File.Exists(log) && File.ReadAllLines(log).Any(l => l.StartsWith(program + " ")));
+            return File.ReadAllLines(log);
+        }
+
+        /// <summary>Answers the next message box that opens by clicking its button with this text.</summary>
+        public static void Answer(string button)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    var target = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == button);
+                    if (target != null)
+                    {
+                        timer.Stop();
+                        target.PerformClick();
+                    }
+                }
+            };
+            timer.Start();
+        }
+    }
+}

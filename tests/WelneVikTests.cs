@@ -1,0 +1,150 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using WelneVik;
+using Xunit;
+using static Suite.Tests.FormHost;
+
+namespace Suite.Tests
+{
+    public class DeletedFilesWindow : IDisposable
+    {
+        const string Job = "Zenmevio/QuaraVio/Jobs/{F4298088-7F22-4808-98AC-50A36B17C7A9}";
+        readonly string _jobDir;
+        Form1 _form;
+        DataGridView _grid;
+
+        public DeletedFilesWindow()
+        {
+            _jobDir = Path.Combine(NewAppData(), Job);
+        }
+
+        void Open(string moreSql = null)
+        {
+            Catalogue.Create(Path.Combine(_jobDir, "Data", "Index.db"), moreSql);
+            _form = new Form1();
+            _form.Show();
+            _grid = Get<DataGridView>(_form, "dgDeleted");
+            var loader = Get<Panel>(_form, "pnlLoader");
+            bool loading = false;
+            Until(() => (loading |= loader.Visible) && !loader.Visible);
+        }
+
+        string Column(string name) { return string.Join("|", _grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[name].Value)); }
+
+        void Check(params int[] rows)
+        {
+            foreach (int row in rows)
+                _grid["Check", row].Value = true;
+        }
+
+        public void Dispose()
+        {
+            _form.Dispose();
+            RemoveEngine();
+        }
+
+        [Fact]
+        public void ListsTheDeletedFilesSortedByName()
+        {
+            Open();
+            Assert.Equal("holiday.jpg,notes.txt,song.mp3", Column("FileName").Replace("|", ","));
+            Assert.Equal(string.Format("{0} MB|1 KB|{1} MB", 2.38, 3.81), Column("FSize"));
+            Assert.Equal(@"C:\Users\demo\Pictures\holiday.jpg", _grid["Source", 0].Value);
+            Assert.Equal(DateTime.FromFileTime((Catalogue.RunStart(Path.Combine(_jobDir, "Data", "Index.db"), 6) - 3600 + 11644473600L) * 10000000).ToString(), _grid["MD", 1].Value);
+            Assert.Equal("Size", _grid.Columns["FSize"].HeaderText);
+            Assert.False(Get<Label>(_form, "lblNoItems").Visible);
+        }
+
+        [Fact]
+        public void AnEmptyCatalogueShowsTheNoItemsLabel()
+        {
+            Open("delete from deletedVersions;");
+            Assert.True(Get<Label>(_form, "lblNoItems").Visible);
+            Assert.Equal(0, _grid.Rows.Count);
+        }
+
+        [Fact]
+        public void EachHeaderSortsByItsColumnAndASecondClickReverses()
+        {
+            Open();
+            var expected = new[]
+            {
+                Tuple.Create(2, "song.mp3,notes.txt,holiday.jpg"),
+                Tuple.Create(3, "holiday.jpg,notes.txt,song.mp3"),
+                Tuple.Create(4, "notes.txt,holiday.jpg,song.mp3"),
+                Tuple.Create(5, "notes.txt,song.mp3,holiday.jpg"),
+            };
+            foreach (var sort in expected)
+            {
+                ClickHeader(_grid, sort.Item1);
+                Until(() => Get<bool>(_form, "dataBindingComplete"));
+                Assert.Equal(sort.Item2, Column("FileName").Replace("|", ","));
+                ClickHeader(_grid, sort.Item1);
+                Until(() => Get<bool>(_form, "dataBindingComplete"));
+                Assert.Equal(string.Join(",", sort.Item2.Split(',').Reverse()), Column("FileName").Replace("|", ","));
+            }
+        }
+
+        [Fact]
+        public void CheckingEnablesTheButtonsAndTheHeaderBoxChecksAll()
+        {
+            Open();
+            var restore = Get<Button>(_form, "btnRestore");
+            var remove = Get<Button>(_form, "btnRemove");
+            Assert.False(restore.Enabled || remove.Enabled);
+            Check(1);
+            Assert.True(restore.Enabled && remove.Enabled);
+            _grid["Check", 1].Value = false;
+            Assert.False(restore.Enabled || remove.Enabled);
+            _grid.CurrentCell = _grid["FileName", 0];
+            Get<CheckBox>(_form, "chkboxAll").Checked = true;
+            Assert.Equal("True|True|True", Column("Check"));
+        }
+
+        [Fact]
+        public void RestoreWritesTheCommandFileAndStartsTheEngine()
+        {
+            Open();
+            string log = PlaceEngine("QuaraVio.exe");
+            Check(0, 2);
+            Get<Button>(_form, "btnRestore").PerformClick();
+            string xml = Path.Combine(_jobDir, "CmdRestore.xml");
+            string line = WaitForLog(log, "QuaraVio.exe").Single();
+            Assert.StartsWith("QuaraVio.exe -minst -shellxml ", line);
+            Assert.EndsWith("CmdRestore.xml -rt 0 -resop 1", line);
+            var doc = new XmlDocument();
+            doc.Load(xml);
+            var items = doc.SelectNodes("/Root/Items/Item").Cast<XmlElement>().ToList();
+            Assert.Equal(new[] { "3", "5" }, items.Select(i => i.InnerText));
+            Assert.Equal(new[] { "0", "0" }, items.Select(i => i.GetAttribute("VerNum")));
+            Assert.Equal(new[] { "9", "9" }, items.Select(i => i.GetAttribute("BackupRun")));
+        }
+
+        [Fact]
+        public void DeletePermanentlyRemovesTheRowsAndExcludesThemInBothQueues()
+        {
+            Open();
+            Directory.CreateDirectory(_jobDir);
+            File.WriteAllText(Path.Combine(_jobDir, "Queue.xml"),
+                "<Data><Item type=\"0\" path=\"C:\\Users\\demo\\Music\\song.mp3\" All=\"1\" /></Data>");
+            string log = PlaceEngine("QuaraVioAgent.exe");
+            Check(1, 2);
+            Answer("Yes");
+            Get<Button>(_form, "btnRemove").PerformClick();
+            Assert.Equal("QuaraVioAgent.exe -addQueueItem", WaitForLog(log, "QuaraVioAgent.exe").Single());
+            Assert.Equal("holiday.jpg", Column("FileName").Replace("|", ","));
+            foreach (string queue in new[] { "Queue.xml", "QueueGUI.xml" })
+            {
+                var doc = new XmlDocument();
+                doc.Load(Path.Combine(_jobDir, queue));
+                var items = doc.SelectNodes("/Data/Item").Cast<XmlElement>().ToList();
+                Assert.Equal(2, items.Count);
+                Assert.All(items, i => Assert.Equal("1", i.GetAttribute("exclude")));
+                Assert.Contains(items, i => i.GetAttribute("path") == @"C:\Users\demo\Documents\notes.txt" && i.GetAttribute("type") == "0");
+            }
+        }
+    }
+}
