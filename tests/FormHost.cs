@@ -56,6 +56,11 @@ namespace Suite.Tests
             }
         }
 
+        static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
         public static void ClickHeader(DataGridView grid, int column)
         {
             grid.GetType().GetMethod("OnColumnHeaderMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
@@ -95,18 +100,24 @@ namespace Suite.Tests
             return File.ReadAllLines(log);
         }
 
-        /// <summary>Answers the next message box that opens by clicking its button with this text.</summary>
-        public static void Answer(string button)
+        /// <summary>
+        /// Answers the next dialog that opens by clicking its button with this text, after picking
+        /// the tree node with the given text (a folder dialog's folder).
+        /// </summary>
+        public static void Answer(string button, string node = null)
         {
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    var target = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == button);
+                    var target = All(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == button);
                     if (target != null)
                     {
                         timer.Stop();
+                        foreach (var tree in All(form).OfType<TreeView>())
+                            tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(n.Nodes.Cast<TreeNode>()))
+                                .FirstOrDefault(n => n.Text == node) ?? tree.SelectedNode;
                         target.PerformClick();
                     }
                 }

@@ -51,6 +51,7 @@ namespace TimelineSearch
             this.panel2 = new System.Windows.Forms.Panel();
             this.panelResultBox = new System.Windows.Forms.Panel();
             this.lblLoading = new System.Windows.Forms.Label();
+            this.RCMenu = new System.Windows.Forms.ContextMenuStrip();
             this.rcmSave = new System.Windows.Forms.ToolStripMenuItem();
             this.rcmRestore = new System.Windows.Forms.ToolStripMenuItem();
             this.panelSearchControls = new CSharpCustomPanelControl.CustomPanel();
@@ -197,7 +198,7 @@ namespace TimelineSearch
             // 
             // Size
             // 
-            this.Size.DataPropertyName = "Size";
+            this.Size.DataPropertyName = "FSize";
             dataGridViewCellStyle3.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
             this.Size.DefaultCellStyle = dataGridViewCellStyle3;
             this.Size.HeaderText = TimelineSearch.SearchResources._CHSize;
@@ -285,6 +286,13 @@ namespace TimelineSearch
             this.lblLoading.Name = "lblLoading";
             this.lblLoading.Size = new System.Drawing.Size(738, 71);
             this.lblLoading.TabIndex = 3;
+            // 
+            // RCMenu
+            // 
+            this.RCMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.rcmSave,
+            this.rcmRestore});
+            this.RCMenu.Name = "RCMenu";
             // 
             // rcmSave
             // 

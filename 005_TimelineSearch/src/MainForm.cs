@@ -8,6 +8,8 @@ using System.Xml;
 using System.Threading;
 using System.Runtime.InteropServices;
 using System.IO;
+using NetHelpers;
+using FileInfo = System.IO.FileInfo;
 
 namespace TimelineSearch
 {
@@ -92,7 +94,7 @@ namespace TimelineSearch
             String _dbPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
             _dbPath += _DB_Path;
 
-            List<TimelineFile> timelineList = DB_Manager.Search(txtSearchQuery.Text, _dbPath);
+            List<TimelineFile> timelineList = DBManager.Search(txtSearchQuery.Text, _dbPath);
 
             #region ..    This Is for FileName Search ..
             // Rows that share a Uuid are merged into one entry. The entry with the largest

@@ -99,3 +99,77 @@ wchar16 **CommandLineToArgvW(const wchar16 *line, int *count) {
   *count = (int)argc;
   return argv;
 }
+
+#include <errno.h>
+#include <sys/types.h>
+#include <sys/wait.h>
+
+typedef struct {
+  int cbSize;
+  unsigned int fMask;
+  void *hwnd;
+  const char *lpVerb;
+  const char *lpFile;
+  const char *lpParameters;
+  const char *lpDirectory;
+  unsigned int nShow;
+  void *hInstApp;
+  void *lpIDList;
+  const char *lpClass;
+  void *hkeyClass;
+  unsigned int dwHotKey;
+  void *hIcon;
+  void *hProcess;
+} SHELLEXECUTEINFO;
+
+static char *host_path(const char *path) {
+  char *copy = strdup(path), *p;
+  for (p = copy; *p; p++)
+    if (*p == '\\') *p = '/';
+  return copy;
+}
+
+/* Starts lpFile, a managed program, under mono with lpParameters split as Windows splits them,
+   in lpDirectory; backslashes in the file and folder are folder separators. TRUE when it started. */
+int ShellExecuteEx(SHELLEXECUTEINFO *info) {
+  size_t i, n = 0;
+  int argc = 0;
+  wchar16 **split = NULL;
+  if (info == NULL || info->lpFile == NULL) { errno = EINVAL; return 0; }
+  char *file = host_path(info->lpFile);
+  if (access(file, F_OK) != 0) { free(file); errno = ENOENT; return 0; }
+  if (info->lpParameters != NULL && info->lpParameters[0] != 0) {
+    while (info->lpParameters[n]) n++;
+    wchar16 *wide = malloc((n + 1) * sizeof(wchar16));
+    for (i = 0; i <= n; i++) wide[i] = (unsigned char)info->lpParameters[i];
+    split = CommandLineToArgvW(wide, &argc);
+    free(wide);
+  }
+  char **argv = calloc(argc + 3, sizeof(char *));
+  argv[0] = "mono";
+  argv[1] = file;
+  for (i = 0; i < (size_t)argc; i++) {
+    size_t len = 0;
+    while (split[i][len]) len++;
+    argv[i + 2] = malloc(len + 1);
+    for (n = 0; n <= len; n++) argv[i + 2][n] = (char)split[i][n];
+  }
+  pid_t child = fork();
+  if (child == 0) {
+    /* The started program is not this program's child: it outlives it and leaves no zombie. */
+    if (fork() == 0) {
+      if (info->lpDirectory != NULL && info->lpDirectory[0] != 0 && chdir(host_path(info->lpDirectory)) != 0) _exit(127);
+      setsid();
+      execvp("mono", argv);
+      _exit(127);
+    }
+    _exit(0);
+  }
+  if (child > 0) waitpid(child, NULL, 0);
+  for (i = 0; i < (size_t)argc; i++) free(argv[i + 2]);
+  free(argv);
+  free(split);
+  free(file);
+  if (child < 0) return 0;
+  return 1;
+}

@@ -23,6 +23,17 @@ namespace NetHelpers
         };
 
         /// <summary>
+        /// The kind of a result row: a file whose older versions are folded, the newest row of an
+        /// expanded file, or one of its versions. A file without versions keeps any other value.
+        /// </summary>
+        public enum Type
+        {
+            FileName = 0,
+            Latest = 1,
+            Version = 2
+        };
+
+        /// <summary>
         /// New items sort by name, descending, until the caller picks another order.
         /// </summary>
         private ComparisonType _comparisonType = ComparisonType.NameDec;
@@ -101,7 +112,7 @@ namespace NetHelpers
             get { return _backupRun; }
             set {_backupRun = value; }
         }
-        public int TYPE;
+        public Type TYPE;
         public long _verNum;
         public long VersionNum
         {
@@ -131,7 +142,7 @@ namespace NetHelpers
             _size = size;
             _date = date;
             _UUID = UUID;
-            TYPE = tYPE;
+            TYPE = (Type)tYPE;
             _realSize = realSize;
             RealIconIndex = realIconIndex;
             _version = expIcon;
