@@ -11,7 +11,7 @@ namespace NetHelpers {
     const uint SHGFI_USEFILEATTRIBUTES = 0X10;
     const uint FILE_ATTRIBUTE_NORMAL = 0X80;
 
-    public static Icon GetFileIcon(string fileName, bool largeIcon) {
+    public static Icon GetFileIcon(string fileName, bool largeIcon = false) {
       string ext = Path.GetExtension(fileName);
       // Only the extension matters; with SHGFI_USEFILEATTRIBUTES the file need not exist.
       fileName = "*" + ext;
