@@ -68,6 +68,20 @@ namespace Suite.Tests
         }
 
         /// <summary>
+        /// Clicks each column's header twice: the rows' names come in the given order, then reversed.
+        /// </summary>
+        public static void AssertHeaderSorts(DataGridView grid, Func<string> names, Action settle, params Tuple<int, string>[] sorts)
+        {
+            foreach (var sort in sorts)
+                foreach (string order in new[] { sort.Item2, string.Join(",", sort.Item2.Split(',').Reverse()) })
+                {
+                    ClickHeader(grid, sort.Item1);
+                    settle();
+                    Assert.Equal(order, names());
+                }
+        }
+
+        /// <summary>
         /// The programs start the engine from Application.StartupPath, which in a test run is the
         /// test host's folder: the engine stand-in goes there under the given names while the test
         /// runs. Gives its emptied log.

@@ -86,20 +86,11 @@ namespace Suite.Tests
         {
             Open();
             Search("r");
-            var expected = new[]
-            {
+            AssertHeaderSorts(_grid, Names, () => { },
                 Tuple.Create(3, "roads.txt,readme,rivers.csv,report.docx"),
                 Tuple.Create(4, "roads.txt,readme,report.docx,rivers.csv"),
                 Tuple.Create(5, "rivers.csv,readme,report.docx,roads.txt"),
-                Tuple.Create(2, "readme,report.docx,rivers.csv,roads.txt"),
-            };
-            foreach (var sort in expected)
-            {
-                ClickHeader(_grid, sort.Item1);
-                Assert.Equal(sort.Item2, Names());
-                ClickHeader(_grid, sort.Item1);
-                Assert.Equal(string.Join(",", sort.Item2.Split(',').Reverse()), Names());
-            }
+                Tuple.Create(2, "readme,report.docx,rivers.csv,roads.txt"));
         }
 
         [Fact]

@@ -70,22 +70,11 @@ namespace Suite.Tests
         public void EachHeaderSortsByItsColumnAndASecondClickReverses()
         {
             Open();
-            var expected = new[]
-            {
+            AssertHeaderSorts(_grid, () => Column("FileName").Replace("|", ","), () => Until(() => Get<bool>(_form, "dataBindingComplete")),
                 Tuple.Create(2, "song.mp3,notes.txt,holiday.jpg"),
                 Tuple.Create(3, "holiday.jpg,notes.txt,song.mp3"),
                 Tuple.Create(4, "notes.txt,holiday.jpg,song.mp3"),
-                Tuple.Create(5, "notes.txt,song.mp3,holiday.jpg"),
-            };
-            foreach (var sort in expected)
-            {
-                ClickHeader(_grid, sort.Item1);
-                Until(() => Get<bool>(_form, "dataBindingComplete"));
-                Assert.Equal(sort.Item2, Column("FileName").Replace("|", ","));
-                ClickHeader(_grid, sort.Item1);
-                Until(() => Get<bool>(_form, "dataBindingComplete"));
-                Assert.Equal(string.Join(",", sort.Item2.Split(',').Reverse()), Column("FileName").Replace("|", ","));
-            }
+                Tuple.Create(5, "notes.txt,song.mp3,holiday.jpg"));
         }
 
         [Fact]
