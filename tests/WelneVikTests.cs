@@ -88,7 +88,13 @@ namespace Suite.Tests
             Assert.True(restore.Enabled && remove.Enabled);
             _grid["Check", 1].Value = false;
             Assert.False(restore.Enabled || remove.Enabled);
-            _grid.CurrentCell = _grid["FileName", 0];
+            // Space sets every selected row by the majority rule: none of two checked checks both.
+            _grid.CurrentCell = _grid["Check", 0];
+            _grid.Rows[2].Selected = true;
+            var space = new KeyEventArgs(Keys.Space);
+            Call(_form, "dgDeleted_KeyDown", _grid, space);
+            Call(_form, "dgDeleted_KeyUp", _grid, space);
+            Assert.Equal("True|False|True", Column("Check"));
             Get<CheckBox>(_form, "chkboxAll").Checked = true;
             Assert.Equal("True|True|True", Column("Check"));
         }
