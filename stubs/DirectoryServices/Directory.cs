@@ -95,6 +95,12 @@ namespace System.DirectoryServices
             return entries;
         }
 
+        /// <summary>The "LDAP://DOMAIN" part of a path, which results and groups keep.</summary>
+        public static string Server(string path)
+        {
+            return Regex.Match(path, @"^LDAP://[^/]+", RegexOptions.IgnoreCase).Value;
+        }
+
         /// <summary>The first relative part of a distinguished name, such as "CN=Sales".</summary>
         public static string FirstRdn(string dn)
         {
@@ -138,7 +144,7 @@ namespace System.DirectoryServices
         {
             if (!methodName.Equals("Groups", StringComparison.OrdinalIgnoreCase))
                 throw new COMException("Unknown name.");
-            string server = Regex.Match(_path, @"^LDAP://[^/]+", RegexOptions.IgnoreCase).Value;
+            string server = Directory.Server(_path);
             LdifEntry entry = Directory.Bind(_path).FirstOrDefault(e => e.Dn.Equals(Dn(), StringComparison.OrdinalIgnoreCase));
             if (entry == null)
                 throw new COMException("There is no such object on the server.");
@@ -206,12 +212,12 @@ namespace System.DirectoryServices
         /// <summary>The first entry of the domain that the filter matches, or null.</summary>
         public SearchResult FindOne()
         {
-            string server = Regex.Match(_root.Path, @"^LDAP://[^/]+", RegexOptions.IgnoreCase).Value;
+            string server = Directory.Server(_root.Path);
             foreach (LdifEntry entry in Directory.Bind(_root.Path))
             {
                 int at = 0;
                 bool match = Matches(Filter, ref at, entry);
-                if (at != Filter.Trim().Length)
+                if (at != Filter.TrimEnd().Length)
                     throw new ArgumentException("The (" + Filter + ") search filter is invalid.");
                 if (match)
                     return new SearchResult(server + "/" + entry.Dn, entry);
