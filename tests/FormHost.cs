@@ -67,6 +67,16 @@ namespace Suite.Tests
                 .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(column, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
         }
 
+        /// <summary>Presses and releases the mouse over a cell, as a user's click does.</summary>
+        public static void ClickCell(DataGridView grid, int column, int row)
+        {
+            var cell = grid.GetCellDisplayRectangle(column, row, false);
+            var e = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+            foreach (string step in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                typeof(DataGridView).GetMethod(step, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { e });
+            Application.DoEvents();
+        }
+
         /// <summary>
         /// Clicks each column's header twice: the rows' names come in the given order, then reversed.
         /// </summary>

@@ -59,11 +59,22 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void AnEmptyCatalogueShowsTheNoItemsLabel()
+        public void AnEmptiedCatalogueShowsTheNoItemsLabelAndNoOldRows()
         {
-            Open("delete from deletedVersions;");
+            Open();
+            ClickCell(_grid, 0, 1);
+            using (var con = new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.Combine(_jobDir, "Data", "Index.db")))
+            {
+                con.Open();
+                new System.Data.SQLite.SQLiteCommand("delete from deletedVersions", con).ExecuteNonQuery();
+            }
+            Call(_form, "lnkRefresh_LinkClicked", null, null);
+            Until(() => Get<Label>(_form, "lblNoItems").Visible);
+            ClickHeader(_grid, 2);
+            Until(() => Get<bool>(_form, "dataBindingComplete"));
             Assert.True(Get<Label>(_form, "lblNoItems").Visible);
             Assert.Equal(0, _grid.Rows.Count);
+            Assert.False(Get<Button>(_form, "btnRestore").Enabled || Get<Button>(_form, "btnRemove").Enabled);
         }
 
         [Fact]
@@ -84,6 +95,12 @@ namespace Suite.Tests
             var restore = Get<Button>(_form, "btnRestore");
             var remove = Get<Button>(_form, "btnRemove");
             Assert.False(restore.Enabled || remove.Enabled);
+            // On a new window the first row's check cell is being edited: the header box still ticks it.
+            var all = Get<CheckBox>(_form, "chkboxAll");
+            all.Checked = true;
+            Assert.Equal("True|True|True", Column("Check"));
+            Assert.True(all.Checked);
+            all.Checked = false;
             Check(1);
             Assert.True(restore.Enabled && remove.Enabled);
             _grid["Check", 1].Value = false;
@@ -126,11 +143,16 @@ namespace Suite.Tests
             File.WriteAllText(Path.Combine(_jobDir, "Queue.xml"),
                 "<Data><Item type=\"0\" path=\"C:\\Users\\demo\\Music\\song.mp3\" All=\"1\" /></Data>");
             string log = PlaceEngine("QuaraVioAgent.exe");
-            Check(1, 2);
+            ClickCell(_grid, 0, 1);
+            ClickCell(_grid, 0, 2);
             Answer("Yes");
             Get<Button>(_form, "btnRemove").PerformClick();
             Assert.Equal("QuaraVioAgent.exe -addQueueItem", WaitForLog(log, "QuaraVioAgent.exe").Single());
             Assert.Equal("holiday.jpg", Column("FileName").Replace("|", ","));
+            // The list got shorter than the row last clicked: the remaining row still takes clicks.
+            ClickCell(_grid, 2, 0);
+            ClickCell(_grid, 0, 0);
+            Assert.Equal("True", Column("Check"));
             foreach (string queue in new[] { "Queue.xml", "QueueGUI.xml" })
             {
                 var doc = new XmlDocument();

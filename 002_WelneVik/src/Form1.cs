@@ -346,6 +346,9 @@ namespace WelneVik
                     return;
                 }
 
+                // The list is cleared only after all three database reads succeed. A failed read
+                // leaves the previous rows on screen.
+                _DeleteList.Clear();
                 if (tFiles.Count == 0)
                 {
                     ShowLoader(false);
@@ -353,9 +356,6 @@ namespace WelneVik
                     return;
                 }
 
-                // The list is cleared only after all three database reads succeed. A failed read
-                // leaves the previous rows on screen.
-                _DeleteList.Clear();
                 foreach (TimelineFile item in tFiles)
                 {
                     try
@@ -460,6 +460,8 @@ namespace WelneVik
             if (!dataBindingComplete)
                 return;
 
+            // Mono's EndEdit puts the edited check cell's old value back, so that edit is dropped first.
+            dgDeleted.CancelEdit();
             for (int i = 0; i <= (dgDeleted.RowCount - 1); i++)
             {
                 dgDeleted[0, i].Value = chkboxAll.Checked;
@@ -697,6 +699,9 @@ namespace WelneVik
                 // handlers ignore events the grid raises while it rebuilds its rows. It is set
                 // back to true only in dgDeleted_DataBindingComplete.
                 dataBindingComplete = false;
+                // Mono's grid keeps the list's old position when the same list is bound again, and
+                // throws once the list is shorter: a new binding context starts it afresh.
+                dgDeleted.BindingContext = new BindingContext();
                 dgDeleted.DataSource = _DeleteList;
             }
             catch
