@@ -67,6 +67,11 @@ namespace Suite.Tests
             Search("r");
             Assert.Equal(4, _grid.Rows.Count);
             Assert.All(_grid.Rows.Cast<DataGridViewRow>(), r => Assert.Matches(@"^[\d.,]+ (Byte|KB) +$", (string)r.Cells["Size"].FormattedValue));
+
+            // A shorter result after the last row was selected.
+            ClickCell(_grid, 2, 3);
+            Search("rep");
+            Assert.Equal("report.docx", Names());
         }
 
         [Fact]
@@ -91,6 +96,16 @@ namespace Suite.Tests
                 Tuple.Create(4, "roads.txt,readme,report.docx,rivers.csv"),
                 Tuple.Create(5, "rivers.csv,readme,report.docx,roads.txt"),
                 Tuple.Create(2, "readme,report.docx,rivers.csv,roads.txt"));
+
+            // A sort folds an expanded file, with a version row selected, back to its own name.
+            Call(_form, "dtgResult_CellContentClick", _grid, new DataGridViewCellEventArgs(0, 2));
+            ClickCell(_grid, 2, 4);
+            ClickHeader(_grid, 2);
+            Assert.Equal("readme,report.docx,rivers.csv,roads.txt", Names());
+            Call(_form, "dtgResult_CellContentClick", _grid, new DataGridViewCellEventArgs(0, 1));
+            Assert.Equal("readme,report.docx (Latest),Version (2),Version (1),rivers.csv,roads.txt", Names());
+            Search("rep");
+            Assert.Equal("report.docx", Names());
         }
 
         [Fact]

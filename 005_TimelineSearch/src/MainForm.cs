@@ -189,6 +189,9 @@ namespace TimelineSearch
             if (isNotEmpty)
             {
                 // DesetSource already unbound the grid, so an empty result leaves it empty.
+                // Mono's grid keeps the list's old position when the same list is bound again, and
+                // throws once the list is shorter: a new binding context starts it afresh.
+                dtgResult.BindingContext = new BindingContext();
                 dtgResult.DataSource = reslt;
                 dtgResult.ClearSelection();
             }
@@ -429,7 +432,9 @@ namespace TimelineSearch
 
                         reslt[i].TYPE = SearchItem.Type.FileName;
                         reslt[i].Version = imgs.Images[0];
+                        reslt[i].Name = reslt[i].Name.Replace(" (Latest)", "");
                         dtgResult.DataSource = null;
+                        dtgResult.BindingContext = new BindingContext(); // Mono, as in SetSource
                         dtgResult.DataSource = reslt;
                         dtgResult.FirstDisplayedScrollingRowIndex = i;
                     }
