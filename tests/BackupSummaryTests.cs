@@ -111,8 +111,14 @@ namespace Suite.Tests
             Assert.Equal(new[] { "budget.xlsx" }, History("lnkToday"));
             Assert.Equal(new[] { "readme", "report.docx" }, History("lnkYesterday"));
             Assert.Equal(new[] { "budget.xlsx", "notes.txt", "readme", "readme", "report.docx", "song.mp3" }, History("lnkCurrentWeek"));
-            Assert.Equal(8, History("lnkCurrentMonth").Length);
             Assert.Equal(11, History("lnkAnyTime").Length);
+            // Scrolled to the end of that list, the next range is drawn from the top of the panel.
+            var panel = Get<Panel>(_form, "pnlHistoryContainer");
+            panel.AutoScrollPosition = new System.Drawing.Point(0, panel.DisplayRectangle.Height);
+            Assert.True(panel.AutoScrollPosition.Y < 0);
+            Assert.Equal(8, History("lnkCurrentMonth").Length);
+            Assert.Equal(0, panel.AutoScrollPosition.Y);
+            Assert.Equal(0, panel.Controls.OfType<Panel>().Min(p => p.Top));
 
             Call(_form, "OnHistoryNavLinkClicked", Get<LinkLabel>(_form, "lnkSpecificRange"), null);
             Get<DateTimePicker>(_form, "dtpFrom").Value = DateTime.Now.AddDays(-200);
@@ -132,17 +138,32 @@ namespace Suite.Tests
             Assert.True(Get<Label>(_form, "lblNoItems").Visible);
         }
 
+        void Search(string text)
+        {
+            var found = Get<Label>(_form, "lblFound");
+            found.Text = "";
+            Get<TextBox>(_form, "txtSearch").Text = text;
+            Get<Button>(_form, "btnSearch").PerformClick();
+            Until(() => found.Visible && found.Text != "");
+        }
+
         [Fact]
         public void TheSearchTabFillsTheGridAndTheCount()
         {
             Open(false);
-            Get<TextBox>(_form, "txtSearch").Text = "rep";
-            Get<Button>(_form, "btnSearch").PerformClick();
-            Until(() => Get<Label>(_form, "lblFound").Visible);
+            Search("rep");
             var grid = Get<DataGridView>(_form, "dgSearch");
             Assert.Equal("report.docx", grid["FileName", 0].Value);
             Assert.Equal("13 KB", grid["FSize", 0].Value);
             Assert.StartsWith("Found 1 items in ", Text("lblFound"));
+
+            // After a shorter result than the row last clicked, later searches still fill the grid.
+            Search("re");
+            ClickCell(grid, 2, 1);
+            Search("rep");
+            Search("re");
+            Assert.Equal(2, grid.Rows.Count);
+            Assert.StartsWith("Found 2 items in ", Text("lblFound"));
         }
     }
 }

@@ -332,6 +332,8 @@ namespace BackupSummary
             pnlHistoryContainer.SuspendLayout();
             if (reset)
                 pnlHistoryContainer.Controls.Clear();
+            // A new list starts at the top of the panel, not where the last one was scrolled to.
+            pnlHistoryContainer.AutoScrollPosition = Point.Empty;
             int top = 0;
             for (int i = 0; i < files.Count; i++)
             {

@@ -602,6 +602,9 @@ namespace BackupSummary
         {
             if (isNotEmpty)
             {
+                // Mono's grid keeps the list's old position when the same list is bound again, and
+                // throws once the list is shorter: a new binding context starts it afresh.
+                dgSearch.BindingContext = new BindingContext();
                 dgSearch.DataSource = reslt;
                 dgSearch.ClearSelection();
             }
