@@ -84,7 +84,7 @@ namespace Suite.Tests
             var bars = Get<List<KeyValuePair<string, double>>>(Get<GSNetControls.Controls.BarChart>(_form, "chartBreakDown"), "_bars");
             Assert.Equal(new[] { "Files and Folders", "Outlook Mail", "Bookmarks", "Contacts" }, bars.Select(b => b.Key.Split(':')[0]));
             Assert.Equal(new double[] { 5900000, 800000, 500000, 40000 }, bars.Select(b => b.Value));
-            Assert.Equal("Outlook Mail: 781 KB", bars[1].Key);
+            Assert.Equal(string.Format("Outlook Mail: {0} KB", 781.25), bars[1].Key);
             Assert.Equal(string.Format("Total backup size: {0} MB", 6.9), Text("lblTotalSizeBreakDown"));
         }
 
@@ -154,7 +154,7 @@ namespace Suite.Tests
             Search("rep");
             var grid = Get<DataGridView>(_form, "dgSearch");
             Assert.Equal("report.docx", grid["FileName", 0].Value);
-            Assert.Equal("13 KB", grid["FSize", 0].Value);
+            Assert.Equal(string.Format("{0} KB", 13.67), grid["FSize", 0].Value);
             Assert.StartsWith("Found 1 items in ", Text("lblFound"));
 
             // After a shorter result than the row last clicked, later searches still fill the grid.

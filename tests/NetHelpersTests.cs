@@ -101,6 +101,7 @@ namespace Suite.Tests
             string path = Path.Combine(Catalogue.NewFolder(), "History2.db");
             var history = new DBManager(path);
             Assert.True(history.CreateHistoryDB());
+            Assert.False(history.IsConnected());
             Assert.True(history.ConnectDB());
             history.InitInsert();
             Assert.True(history.BeginTransaction());
@@ -156,15 +157,16 @@ namespace Suite.Tests
         [Fact]
         public void ArgumentsTakeEveryFormAndTheFirstOneWins()
         {
-            var a = new Arguments(new[] { "/a=1", "-b", "x y", "--c", "--d=\"q\"", "-A=2", "-flag", "-e", "'v'", "-last" });
+            var a = new Arguments(new[] { "/a=1", "-b", "x y", "--c", "--d=\"q\"", "-A=2", "-flag", "-e", "'v'", "-g", "x=y", "-last" });
             Assert.Equal("1", a["a"]);
             Assert.Equal("x y", a["b"]);
             Assert.Equal("true", a["c"]);
             Assert.Equal("q", a["d"]);
             Assert.Equal("true", a["flag"]);
             Assert.Equal("v", a["e"]);
+            Assert.Equal("x=y", a["g"]);
             Assert.Equal("true", a["last"]);
-            Assert.Equal(7, a.GetCount());
+            Assert.Equal(8, a.GetCount());
             Assert.Equal(string.Empty, a.GetValue("missing"));
             Assert.Null(a["missing"]);
         }
@@ -174,7 +176,7 @@ namespace Suite.Tests
         {
             Assert.Equal("0 Bytes", Helpers.SizeFormat(0));
             Assert.Equal("1023 Bytes", Helpers.SizeFormat(1023));
-            Assert.Equal("1 KB", Helpers.SizeFormat(1536));
+            Assert.Equal((1.5).ToString("0.##") + " KB", Helpers.SizeFormat(1536));
             Assert.Equal((1.5).ToString("0.##") + " MB", Helpers.SizeFormat(1572864));
             Assert.Equal("2 GB", Helpers.SizeFormat(2UL << 30));
             Assert.Equal("1024 TB", Helpers.SizeFormat(1UL << 50));

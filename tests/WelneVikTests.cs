@@ -51,7 +51,7 @@ namespace Suite.Tests
         {
             Open();
             Assert.Equal("holiday.jpg,notes.txt,song.mp3", Column("FileName").Replace("|", ","));
-            Assert.Equal(string.Format("{0} MB|1 KB|{1} MB", 2.38, 3.81), Column("FSize"));
+            Assert.Equal(string.Format("{0} MB|{1} KB|{2} MB", 2.38, 1.27, 3.81), Column("FSize"));
             Assert.Equal(@"C:\Users\demo\Pictures\holiday.jpg", _grid["Source", 0].Value);
             Assert.Equal(DateTime.FromFileTime((Catalogue.RunStart(Path.Combine(_jobDir, "Data", "Index.db"), 6) - 3600 + 11644473600L) * 10000000).ToString(), _grid["MD", 1].Value);
             Assert.Equal("Size", _grid.Columns["FSize"].HeaderText);

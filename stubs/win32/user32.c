@@ -21,3 +21,10 @@ int SetForegroundWindow(int hWnd) {
   (void)hWnd;
   return 1;
 }
+
+/* The shell's icons here are GDI+ images (see shell32.c): destroying one disposes of it. */
+extern int GdipDisposeImage(void *image);
+
+int DestroyIcon(void *hIcon) {
+  return GdipDisposeImage(hIcon) == 0;
+}

@@ -37,9 +37,9 @@ namespace Dalvonia {
 
     public Arguments(string[] Args) {
       Parameters = new StringDictionary();
-      // Splits off a leading -, -- or / and any =, so --name=value gives three parts, /name two
-      // and a bare value one.
-      Regex reMatchMeta = new Regex(@"^-{1,2}|^/|=", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+      // Splits off a leading -, -- or / and the first = after it, so --name=value gives three
+      // parts, /name two and a bare value one, even when the value holds an =.
+      Regex reMatchMeta = new Regex(@"^-{1,2}|^/|(?<=^(?:-{1,2}|/)[^=]*)=", RegexOptions.IgnoreCase | RegexOptions.Compiled);
       // Strips one optional quote from each end of a value.
       Regex reMatchQuotes = new Regex(@"^['\""]?(.*?)['\""]?$", RegexOptions.IgnoreCase | RegexOptions.Compiled);
 

@@ -711,6 +711,11 @@ namespace NetHelpers
                 }
                 catch
                 {
+                    return false;
+                }
+                finally
+                {
+                    cmd.Dispose();
                 }
                 return true;
             }
@@ -735,10 +740,10 @@ namespace NetHelpers
                     {
                         return false;
                     }
-                    // This uses a short-lived connection separate from _connection. Here _bStarted
-                    // only tracks whether that connection is open so it gets closed on failure,
-                    // which leaves IsConnected false after a failed attempt.
-                    _bStarted = false;
+                    // This uses a short-lived connection separate from _connection. bOpened only
+                    // tracks whether that connection is open so it gets closed on failure; IsConnected
+                    // keeps telling of _connection alone.
+                    bool bOpened = false;
 
 
                     SQLiteConnectionStringBuilder connectionStringBuilder = new SQLiteConnectionStringBuilder();
@@ -748,7 +753,7 @@ namespace NetHelpers
                     try
                     {
                         con.Open();
-                        _bStarted = true;
+                        bOpened = true;
                         SQLiteCommand cmd = new SQLiteCommand(con);
                         // IF NOT EXISTS lets this be called again on an existing history database
                         // without error. The column order here must match the positional INSERT in
@@ -762,7 +767,7 @@ namespace NetHelpers
                     {
                         
                     }
-                    if (_bStarted)
+                    if (bOpened)
                         con.Close();
 
                 }

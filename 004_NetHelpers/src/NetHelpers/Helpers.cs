@@ -124,9 +124,7 @@ namespace NetHelpers {
       else if (FileSize >= mega)
         strFileSize = ((double)FileSize / mega).ToString("0.##") + " " + GetResourceString("MEGA_BYTE");
       else if (FileSize >= kilo) {
-        // Integer division drops the remainder, so 1536 bytes shows as 1.
-        FileSize = Convert.ToUInt64(FileSize) / (kilo);
-        strFileSize = FileSize.ToString("0.##") + " " + GetResourceString("KILO_BYTE");
+        strFileSize = ((double)FileSize / kilo).ToString("0.##") + " " + GetResourceString("KILO_BYTE");
       } else
         strFileSize = String.Format("{0:0.##}", FileSize) + " " + GetResourceString("BYTE");
 

@@ -26,13 +26,18 @@ namespace NetHelpers {
       }
 
       // The call's result is ignored; if no icon came back, hIcon stays zero, FromHandle throws
-      // and null is returned.
+      // and null is returned. The shell's icon is copied, then released.
       try {
-        return Icon.FromHandle(shinfo.hIcon);
+        Icon icon = (Icon)Icon.FromHandle(shinfo.hIcon).Clone();
+        DestroyIcon(shinfo.hIcon);
+        return icon;
       } catch {
         return null;
       }
     }
+
+    [DllImport("user32.dll")]
+    private static extern bool DestroyIcon(IntPtr hIcon);
 
     [DllImport("shell32.dll")]
     private static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes,
