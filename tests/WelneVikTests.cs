@@ -56,6 +56,15 @@ namespace Suite.Tests
             Assert.Equal(DateTime.FromFileTime((Catalogue.RunStart(Path.Combine(_jobDir, "Data", "Index.db"), 6) - 3600 + 11644473600L) * 10000000).ToString(), _grid["MD", 1].Value);
             Assert.Equal("Size", _grid.Columns["FSize"].HeaderText);
             Assert.False(Get<Label>(_form, "lblNoItems").Visible);
+            // Reloads that overlap list each file once.
+            for (int round = 0; round < 6; round++)
+            {
+                for (int i = 0; i < 6; i++)
+                    Call(_form, "lnkRefresh_LinkClicked", null, null);
+                Pump(800);
+                Until(() => !Get<Panel>(_form, "pnlLoader").Visible && Get<bool>(_form, "dataBindingComplete"));
+                Assert.Equal("holiday.jpg,notes.txt,song.mp3", Column("FileName").Replace("|", ","));
+            }
         }
 
         [Fact]

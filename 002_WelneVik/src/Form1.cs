@@ -38,6 +38,7 @@ namespace WelneVik
 
         #region eventHandler
         private readonly object _processingEventLock = new object();
+        private readonly object _loadGridLock = new object();
         #endregion
 
         #region Members
@@ -320,6 +321,8 @@ namespace WelneVik
         
         private void LoadGrid()
         {
+            // Reloads can overlap (Refresh, a restore, a grid error): one at a time builds the rows.
+            Monitor.Enter(_loadGridLock);
             try
             {
                 // LoadGrid runs on a worker thread, so every UI change goes through the Invoke
@@ -346,11 +349,13 @@ namespace WelneVik
                     return;
                 }
 
-                // The list is cleared only after all three database reads succeed. A failed read
-                // leaves the previous rows on screen.
-                _DeleteList.Clear();
+                // The rows are built in a new list, which replaces the grid's list on the UI thread
+                // only after all three database reads succeed. A failed read leaves the previous
+                // rows on screen.
+                var deleteList = new List<SearchItem>();
                 if (tFiles.Count == 0)
                 {
+                    Invoke((MethodInvoker)(() => _DeleteList = deleteList));
                     ShowLoader(false);
                     SetSource(false);
                     return;
@@ -366,7 +371,7 @@ namespace WelneVik
                         // versions.
                         int resIndex = 3;
                         string extention = "NoExtention";
-                        if (item.Source.Contains("."))
+                        if (item.Source.LastIndexOf('.') > item.Source.LastIndexOf('\\'))
                         {
                             // The extension keeps its dot, so "C:\a\report.pdf" gives ".pdf".
                             extention = item.Source.Substring(item.Source.LastIndexOf('.'));
@@ -401,7 +406,7 @@ namespace WelneVik
                             item.Source.Substring(item.Source.LastIndexOf('\\') + 1), item.Source,
                             backupVer);
 
-                        _DeleteList.Add(sitem);
+                        deleteList.Add(sitem);
                     }
                     catch (Exception)
                     {
@@ -410,12 +415,24 @@ namespace WelneVik
                 }
                 // A non-empty list leads through SetSource to the header-click handler with null,
                 // which sorts by name and binds.
+                Invoke((MethodInvoker)(() => _DeleteList = deleteList));
                 SetSource(_DeleteList.Count > 0 ? true : false);
 
             }
             catch (Exception)
             {
-                
+                // A failed load hides the loader too; a window closed meanwhile has none to hide.
+                try
+                {
+                    ShowLoader(false);
+                }
+                catch (Exception)
+                {
+                }
+            }
+            finally
+            {
+                Monitor.Exit(_loadGridLock);
             }
         }
 
