@@ -94,7 +94,7 @@ namespace TimelineSearch
             String _dbPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
             _dbPath += _DB_Path;
 
-            List<TimelineFile> timelineList = DBManager.Search(txtSearchQuery.Text, _dbPath);
+            List<TimelineFile> timelineList = DBManager.Search((string)txtSearchQuery.Invoke(new Func<string>(() => txtSearchQuery.Text)), _dbPath);
 
             #region ..    This Is for FileName Search ..
             // Rows that share a Uuid are merged into one entry. The entry with the largest
@@ -138,7 +138,7 @@ namespace TimelineSearch
                 int type = 3;
                 int verticn = 2;
                 string ext = "NoExtention";
-                if (item.Source.Contains("."))
+                if (item.Source.LastIndexOf('.') > item.Source.LastIndexOf('\\'))
                 {
                     // The extension keeps its dot, for example "C:\docs\report.pdf" gives ".pdf".
                     // It is the key for the icon cache.
@@ -170,16 +170,20 @@ namespace TimelineSearch
                 reslt.Add(new SearchItem(imgs.Images[verticn], imgs.Images[iconIndex], item.Source.Substring(item.Source.LastIndexOf('\\') + 1), GetSize(item.LatestSize), DateTime.FromFileTime(item.LatestModificationDate).ToString(), item.Uuid.ToString(), type, item.VersionNum, item.LatestSize, Index, imgs.Images[3], item.Source.Substring(item.Source.LastIndexOf('\\') + 1), item.Source));
             }
 
-            dtgResult.AutoGenerateColumns = false;
-
-            bool isNotEmpty = (_resultDic.Values.Count != 0);
-            dtgResult.Invoke(new ViodBoolDelegate(SetSource), isNotEmpty);
-            // The icon cell's tooltip shows the full source path, looked up by the Uuid text
-            // parsed back to a number.
-            foreach (DataGridViewRow row in dtgResult.Rows)
+            // The grid is set on the UI thread.
+            dtgResult.Invoke((MethodInvoker)delegate
             {
-                row.Cells[1].ToolTipText = _resultDic[long.Parse(reslt[row.Index].Uuid)].Source;
-            }
+                dtgResult.AutoGenerateColumns = false;
+
+                bool isNotEmpty = (_resultDic.Values.Count != 0);
+                SetSource(isNotEmpty);
+                // The icon cell's tooltip shows the full source path, looked up by the Uuid text
+                // parsed back to a number.
+                foreach (DataGridViewRow row in dtgResult.Rows)
+                {
+                    row.Cells[1].ToolTipText = _resultDic[long.Parse(reslt[row.Index].Uuid)].Source;
+                }
+            });
         }
 
        
@@ -197,9 +201,9 @@ namespace TimelineSearch
             }
             lblLoading.Visible = false;
             lblStatus.Visible = true;
-            // _Result is a format string: {0} row count, {1} seconds, {2} milliseconds of the
+            // _Result is a format string: {0} row count, {1} whole seconds, {2} milliseconds of the
             // search.
-            lblStatus.Text = string.Format(_Result, dtgResult.Rows.Count.ToString(), (DateTime.Now - _startTime).Seconds.ToString(), (DateTime.Now - _startTime).Milliseconds.ToString());
+            lblStatus.Text = string.Format(_Result, dtgResult.Rows.Count.ToString(), ((int)(DateTime.Now - _startTime).TotalSeconds).ToString(), (DateTime.Now - _startTime).Milliseconds.ToString());
         }
 
         private void DesetSource()
@@ -218,9 +222,9 @@ namespace TimelineSearch
         private void MainForm_Load(object sender, EventArgs e)
         {
             string[] arguments = Environment.GetCommandLineArgs();
-            // "-s <query>" starts a search at load. Clearing _isFirstTxtBoxEnter stops the first
-            // focus from wiping the query.
-            for (int i = 1; i < arguments.Length; i = i + 1)
+            // "-s <query>" starts a search at load; a last "-s" has no query. Clearing
+            // _isFirstTxtBoxEnter stops the first focus from wiping the query.
+            for (int i = 1; i < arguments.Length - 1; i = i + 1)
             {
                 if (arguments[i].ToString().ToLower() == "-s")
                 {
@@ -660,12 +664,13 @@ namespace TimelineSearch
                     string str = string.Format("{0}\\{1}", Application.StartupPath, _exePath);
 
                     // The backup client gets the file Uuid (-rf), the version (-rv) and the target
-                    // folder (-rd).
-                    Process.Start(str, string.Format(" -minst -rf \"{0}\" -rv {1} -rt 2 -rd \"{2}\"", reslt[dtgResult.SelectedRows[0].Index].Uuid, reslt[dtgResult.SelectedRows[0].Index].VersionNum, folderBrowserDialog1.SelectedPath));
+                    // folder (-rd). A drive root's backslash is doubled, so it doesn't escape the quote.
+                    Process.Start(str, string.Format(" -minst -rf \"{0}\" -rv {1} -rt 2 -rd \"{2}\"", reslt[dtgResult.SelectedRows[0].Index].Uuid, reslt[dtgResult.SelectedRows[0].Index].VersionNum, folderBrowserDialog1.SelectedPath.EndsWith("\\") ? folderBrowserDialog1.SelectedPath + "\\" : folderBrowserDialog1.SelectedPath));
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(string.Format("Exception: {0}", ex.Message));
             }
         }
 
