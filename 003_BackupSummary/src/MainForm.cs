@@ -166,8 +166,7 @@ namespace BackupSummary
 			pnlLine.Height = 1;
 			pnlLine.Width = 530;
 			pnlLine.BackColor = Color.FromArgb(0xE0, 0xE0, 0xE0);
-			// The separator is placed relative to the panel before the panel's height is set, so
-			// it uses the default height.
+			// The separator's top is set again below, once the panel's height is known.
 			pnlLine.Location = new System.Drawing.Point(panel.Width / 2 - 240, panel.Height - 10);
 			pnlLine.Tag = Path;
 			pnlLine.BringToFront();
@@ -220,6 +219,7 @@ namespace BackupSummary
 			// The panel height is the three label heights plus 15 pixels of padding, fixed after
 			// the labels are added.
 			panel.Height = lblName.Height + lblDate.Height + lblPath.Height + 15;
+			pnlLine.Top = panel.Height - 10;
 			panel.Tag = Path;
             return panel;
 		}
@@ -609,9 +609,9 @@ namespace BackupSummary
                 dgSearch.ClearSelection();
             }
             lblFound.Visible = true;
-            // Only the Seconds and Milliseconds parts of the elapsed time are shown, so a search
-            // taking 1 min 2.5 s is reported as 2 s 500 ms.
-            lblFound.Text = string.Format(_Result, dgSearch.Rows.Count.ToString(), (DateTime.Now - _startTime).Seconds.ToString(), (DateTime.Now - _startTime).Milliseconds.ToString());
+            // The elapsed time is shown as whole seconds and the Milliseconds part, so a search
+            // taking 1 min 2.5 s is reported as 62 s 500 ms.
+            lblFound.Text = string.Format(_Result, dgSearch.Rows.Count.ToString(), ((int)(DateTime.Now - _startTime).TotalSeconds).ToString(), (DateTime.Now - _startTime).Milliseconds.ToString());
         }
 
         private void DesetSource()
@@ -670,9 +670,9 @@ namespace BackupSummary
                     string fileExten = "NoExtention";
 
                     // The extension is taken from the last dot, including the dot, e.g.
-                    // "C:\a\b.txt" gives ".txt". A path with no dot uses one shared "NoExtention"
+                    // "C:\a\b.txt" gives ".txt". A name with no dot uses one shared "NoExtention"
                     // icon key.
-                    if (file.Source.Contains("."))
+                    if (file.Source.LastIndexOf('.') > file.Source.LastIndexOf('\\'))
                         fileExten = file.Source.Substring(file.Source.LastIndexOf('.'));
 
                     // Icons are cached in the image list by extension, so each extension is looked
@@ -710,16 +710,20 @@ namespace BackupSummary
                       0
                       ));
                 }
-                this.dgSearch.AutoGenerateColumns = false;
-                bool isNotEmpty = _resultDic.Values.Count != 0;
-                this.dgSearch.Invoke(new ViodBoolDelegate(SetSource), new object[] { isNotEmpty });
-                // The grid rows are assumed to line up one to one with reslt, so the row index is
-                // used to find the item and its Uuid to fetch the full source path for the
-                // tooltip.
-                foreach (DataGridViewRow row in dgSearch.Rows)
+                // The grid is set on the UI thread.
+                this.dgSearch.Invoke((MethodInvoker)delegate
                 {
-                    row.Cells[1].ToolTipText = _resultDic[long.Parse(reslt[row.Index].Uuid)].Source;
-                }
+                    this.dgSearch.AutoGenerateColumns = false;
+                    bool isNotEmpty = _resultDic.Values.Count != 0;
+                    SetSource(isNotEmpty);
+                    // The grid rows are assumed to line up one to one with reslt, so the row index is
+                    // used to find the item and its Uuid to fetch the full source path for the
+                    // tooltip.
+                    foreach (DataGridViewRow row in dgSearch.Rows)
+                    {
+                        row.Cells[1].ToolTipText = _resultDic[long.Parse(reslt[row.Index].Uuid)].Source;
+                    }
+                });
             }
             catch (Exception)
             {
