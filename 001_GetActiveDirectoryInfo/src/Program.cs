@@ -147,6 +147,7 @@ namespace GetActiveDirectoryInfo
                     {
                         groupColl.Add(group.Name);
                     }
+                    group.Dispose();
                 }
             }
             return groupColl;

@@ -130,6 +130,11 @@ namespace System.DirectoryServices
 
         internal string Path { get { return _path; } }
 
+        /// <summary>A directory connection holds a native handle; this stand-in's file holds none.</summary>
+        public void Dispose()
+        {
+        }
+
         /// <summary>The entry's relative name, such as "CN=Sales".</summary>
         public string Name { get { return Directory.FirstRdn(Dn()); } }
 
