@@ -215,7 +215,6 @@ namespace TimelineSearch
         #endregion //Set/Deset Source
 
         private delegate void ViodDelegate();
-        private delegate void ViodBoolDelegate(bool isNotEmpty);
 
         #region ..  DataGrid Events ..
 
