@@ -232,7 +232,7 @@ namespace NetHelpers
             // instead.
             if (isMigration)
             {
-                selectQuery = string.Format(@"select f.source as FilePath, v.fileverid as FileId, v.ibackuprun as BackupRun, f.flags from fileindex f join fileversions v on v.indexuuid = f.uuid and (f.flags & 4) <> 4");
+                selectQuery = @"select f.source as FilePath, v.fileverid as FileId, v.ibackuprun as BackupRun, f.flags from fileindex f join fileversions v on v.indexuuid = f.uuid and (f.flags & 4) <> 4";
             }
 
             command = new SQLiteCommand(selectQuery, _connection);
@@ -418,9 +418,9 @@ namespace NetHelpers
             }
         }
 
-        public bool GetStatistics(out Dictionary<int, StatisticObject> backupStatisitics)
+        public bool GetStatistics(out Dictionary<int, StatisticObject> backupStatistics)
         {
-            backupStatisitics = new Dictionary<int, StatisticObject>();
+            backupStatistics = new Dictionary<int, StatisticObject>();
 
             if (null == _connection)
                 return false;
@@ -429,7 +429,7 @@ namespace NetHelpers
             
             try
             {
-                string selectQuery = string.Format(@"select * from backupStatistics");
+                string selectQuery = @"select * from backupStatistics";
                 command = new SQLiteCommand(selectQuery, _connection);
 
                 using (SQLiteDataReader reader = command.ExecuteReader())
@@ -455,7 +455,7 @@ namespace NetHelpers
                                                              TotalSizePurgeComp = (UInt64)reader.GetInt64(reader.GetOrdinal("totalsize_purge_c")),
                                                              AllTotalItems = (UInt64)reader.GetInt64(reader.GetOrdinal("alltotalitems")),
                                                              TotalSizeAll = (UInt64)reader.GetInt64(reader.GetOrdinal("totalsize_all")),
-                                                             TotlaSizeCompAll = (UInt64)reader.GetInt64(reader.GetOrdinal("totalsize_comp_all")),
+                                                             TotalSizeCompAll = (UInt64)reader.GetInt64(reader.GetOrdinal("totalsize_comp_all")),
                                                              TotalSizeUniqueAll = (UInt64)reader.GetInt64(reader.GetOrdinal("totalsize_unique_all")),
                                                              TotalSizeRemoved = (UInt64)reader.GetInt64(reader.GetOrdinal("totalsize_Removed"))
                                                          };
@@ -463,7 +463,7 @@ namespace NetHelpers
                             // Keyed by profile, not by the row id. A second row for the same
                             // profile makes Add throw; the inner catch drops that row and keeps
                             // the first one.
-                            backupStatisitics.Add(statObject.ProfileId, statObject);
+                            backupStatistics.Add(statObject.ProfileId, statObject);
 
 
                         }
@@ -503,9 +503,8 @@ namespace NetHelpers
             {
                 // Subtraction is done only when unique size exceeds removed size, so the unsigned
                 // difference can never wrap. Example: unique 500 and removed 700 add 0, not a
-                // wrapped value. The cast through long and back is value-preserving only below
-                // 2^63.
-                BackupSize += (UInt64)((data.Value.TotalSizeUniqueAll>data.Value.TotalSizeRemoved) ? (long)(data.Value.TotalSizeUniqueAll - data.Value.TotalSizeRemoved) : 0);
+                // wrapped value.
+                BackupSize += (data.Value.TotalSizeUniqueAll>data.Value.TotalSizeRemoved) ? data.Value.TotalSizeUniqueAll - data.Value.TotalSizeRemoved : 0;
             }
 
             return true;
@@ -523,7 +522,7 @@ namespace NetHelpers
 
             try
             {
-                string selectQuery = string.Format(@"select MAX(iBackupRun) as 'LastBackupRun' from cdbSettings;");
+                string selectQuery = @"select MAX(iBackupRun) as 'LastBackupRun' from cdbSettings;";
                 command = new SQLiteCommand(selectQuery, _connection);
 
                 using (SQLiteDataReader reader = command.ExecuteReader())
@@ -577,7 +576,7 @@ namespace NetHelpers
                 // Runs with totalSize of 0 are skipped when picking the latest run, so this
                 // reports the size of the most recent run that recorded a size. If no run
                 // qualifies, no row comes back and LastSize stays 0.
-                string selectQuery = string.Format(@"select totalsize as LastBackupSize from cdbSettings where iBackupRun = (select MAX(iBackupRun) from cdbSettings where totalSize>0)");
+                string selectQuery = @"select totalsize as LastBackupSize from cdbSettings where iBackupRun = (select MAX(iBackupRun) from cdbSettings where totalSize>0)";
                 command = new SQLiteCommand(selectQuery, _connection);
 
                 using (SQLiteDataReader reader = command.ExecuteReader())
@@ -696,15 +695,15 @@ namespace NetHelpers
                         while (reader.Read())
                         {
                             string path = reader.GetString(reader.GetOrdinal("Path"));
-                            UInt64 uuid = (UInt64)reader.GetInt64(reader.GetOrdinal("UUID"));
+                            long uuid = reader.GetInt64(reader.GetOrdinal("UUID"));
                             int verNum = reader.GetInt32(reader.GetOrdinal("VerNum"));
-                            UInt64 md = (UInt64)reader.GetInt64(reader.GetOrdinal("MD"));
-                            UInt64 size = (UInt64)reader.GetInt64(reader.GetOrdinal("Size"));
+                            long md = reader.GetInt64(reader.GetOrdinal("MD"));
+                            long size = reader.GetInt64(reader.GetOrdinal("Size"));
                             int iteration = reader.GetInt32(reader.GetOrdinal("BackupRun"));
 
                             // Unlike Search, this passes 0 as the fourth numeric argument and the
                             // run number as the last one.
-                            result.Add(new TimelineFile((long)uuid, (long)size, (long)md, path, 0, (Int64)verNum,iteration));
+                            result.Add(new TimelineFile(uuid, size, md, path, 0, verNum,iteration));
 
                         }
                     }

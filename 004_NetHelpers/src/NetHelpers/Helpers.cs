@@ -108,23 +108,19 @@ namespace NetHelpers {
       string strFileSize = "";
 
       ulong peta = (ulong)Math.Pow(1024, 6);
-      ulong tera = 1099511627776;         // 1024^4
-      ulong giga = 1073741824;            // 1024^3
-      ulong mega = 1048576;               // 1024^2
-      ulong kilo = 1024;                  // 1024^1
 
       // Only ulong.MaxValue uses the 1024^6 divisor and shows as 16; everything from a terabyte up
       // stays in terabytes, so 2^50 shows 1024.
       if (FileSize == ulong.MaxValue)
         strFileSize = ((double)FileSize / peta).ToString("0.##") + " " + GetResourceString("EXA_BYTE");
-      else if (FileSize >= tera)
-        strFileSize = ((double)FileSize / tera).ToString("0.##") + " " + GetResourceString("TERA_BYTE");
-      else if (FileSize >= giga)
-        strFileSize = ((double)FileSize / giga).ToString("0.##") + " " + GetResourceString("GIGA_BYTE");
-      else if (FileSize >= mega)
-        strFileSize = ((double)FileSize / mega).ToString("0.##") + " " + GetResourceString("MEGA_BYTE");
-      else if (FileSize >= kilo) {
-        strFileSize = ((double)FileSize / kilo).ToString("0.##") + " " + GetResourceString("KILO_BYTE");
+      else if (FileSize >= TB)
+        strFileSize = ((double)FileSize / TB).ToString("0.##") + " " + GetResourceString("TERA_BYTE");
+      else if (FileSize >= GB)
+        strFileSize = ((double)FileSize / GB).ToString("0.##") + " " + GetResourceString("GIGA_BYTE");
+      else if (FileSize >= MB)
+        strFileSize = ((double)FileSize / MB).ToString("0.##") + " " + GetResourceString("MEGA_BYTE");
+      else if (FileSize >= KB) {
+        strFileSize = ((double)FileSize / KB).ToString("0.##") + " " + GetResourceString("KILO_BYTE");
       } else
         strFileSize = String.Format("{0:0.##}", FileSize) + " " + GetResourceString("BYTE");
 

@@ -135,14 +135,14 @@ namespace NetHelpers
         /// expIcon is stored as Version and icon as Icon; the argument order does not match the
         /// property order.
         /// </summary>
-        public SearchItem(Image expIcon, Image icon, string name, string size, string date, string UUID, int tYPE, long versionNum, long realSize, int realIconIndex, Image restore, string realName, string source, int nBackupRun = 0 )
+        public SearchItem(Image expIcon, Image icon, string name, string size, string date, string UUID, int type, long versionNum, long realSize, int realIconIndex, Image restore, string realName, string source, int nBackupRun = 0 )
         {
             _icon = icon;
             _Name = name;
             _size = size;
             _date = date;
             _UUID = UUID;
-            TYPE = (Type)tYPE;
+            TYPE = (Type)type;
             _realSize = realSize;
             RealIconIndex = realIconIndex;
             _version = expIcon;
@@ -427,7 +427,7 @@ namespace NetHelpers
         public UInt64 TotalSizePurgeComp;
         public UInt64 AllTotalItems;
         public UInt64 TotalSizeAll;
-        public UInt64 TotlaSizeCompAll;
+        public UInt64 TotalSizeCompAll;
         public UInt64 TotalSizeUniqueAll;
         public UInt64 TotalSizeRemoved;
     };
