@@ -29,12 +29,12 @@ namespace GetActiveDirectoryInfo
         {
             try
             {
-                path = args[1].ToString();
+                path = args[1];
                 ActiveDirectoryGetUserInfo();
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                return 1; ;
+                return 1;
             }
             return 0;
         }
@@ -45,9 +45,9 @@ namespace GetActiveDirectoryInfo
             var searcher = new System.Management.ManagementObjectSearcher("SELECT * FROM Win32_ComputerSystem");
             var collection = searcher.Get();
             string user = (string)collection.Cast<System.Management.ManagementBaseObject>().First()["UserName"];
-            string[] split1 = user.ToString().Split(new string[] { "\\" }, StringSplitOptions.None);
-            string username = split1[1].ToString();
-            string domain = split1[0].ToString();
+            string[] split = user.Split(new string[] { "\\" }, StringSplitOptions.None);
+            string username = split[1];
+            string domain = split[0];
             // Null credentials with Secure binding authenticate as the account running the tool.
             DirectoryEntry entry = new DirectoryEntry("LDAP://" + domain, null, null, AuthenticationTypes.Secure);
             DirectorySearcher userSearcher = new System.DirectoryServices.DirectorySearcher(entry);
@@ -86,7 +86,7 @@ namespace GetActiveDirectoryInfo
             mainXmlElement.AppendChild(groupsXmlElement);
 
 
-            String XMLContents = myData.OuterXml.ToString();
+            String XMLContents = myData.OuterXml;
             // File.Delete does nothing when the file is absent, so the OpenOrCreate that follows
             // always starts from an empty file; without the delete, a shorter document would leave
             // stale bytes from an older, longer one after its end.
@@ -114,13 +114,11 @@ namespace GetActiveDirectoryInfo
             }
         }
 
-        static List<String> GetUserGroupMembership(String strUser, String domain)
+        static List<String> GetUserGroupMembership(String user, String domain)
         {
 
-            String user = strUser;
-            String quotient = domain;
             List<String> groupColl = new List<String>();
-            DirectoryEntry de = new DirectoryEntry("LDAP://" + quotient, null, null, AuthenticationTypes.Secure);
+            DirectoryEntry de = new DirectoryEntry("LDAP://" + domain, null, null, AuthenticationTypes.Secure);
             DirectorySearcher deSearch = new DirectorySearcher(de, "(sAMAccountName=" + EscapeLdapFilterValue(user) + ")");
 
             SearchResult result = deSearch.FindOne();
