@@ -89,10 +89,10 @@ namespace WelneVik
             this.dgDeleted.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dgDeleted.Size = new System.Drawing.Size(750, 488);
             this.dgDeleted.TabIndex = 15;
-            this.dgDeleted.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView1_CellContentClick);
+            this.dgDeleted.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgDeleted_CellContentClick);
             this.dgDeleted.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgDeleted_CellContentDoubleClick);
             this.dgDeleted.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgDeleted_CellValueChanged);
-            this.dgDeleted.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dgSearch_ColumnHeaderMouseClick);
+            this.dgDeleted.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dgDeleted_ColumnHeaderMouseClick);
             this.dgDeleted.DataBindingComplete += new System.Windows.Forms.DataGridViewBindingCompleteEventHandler(this.dgDeleted_DataBindingComplete);
             this.dgDeleted.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.dgDeleted_DataError);
             this.dgDeleted.KeyDown += new System.Windows.Forms.KeyEventHandler(this.dgDeleted_KeyDown);

@@ -36,7 +36,7 @@ namespace WelneVik
         private delegate void ShowLoaderDelegate(bool b);
         #endregion Delegates
 
-        #region eventHandler
+        #region Locks
         private readonly object _processingEventLock = new object();
         private readonly object _loadGridLock = new object();
         #endregion
@@ -370,23 +370,23 @@ namespace WelneVik
                         // order. 3 is IMG_RESTORE, and 0 (IMG_EXPAND) is used when the file has
                         // versions.
                         int resIndex = 3;
-                        string extention = "NoExtention";
+                        string extension = "NoExtention";
                         if (item.Source.LastIndexOf('.') > item.Source.LastIndexOf('\\'))
                         {
                             // The extension keeps its dot, so "C:\a\report.pdf" gives ".pdf".
-                            extention = item.Source.Substring(item.Source.LastIndexOf('.'));
+                            extension = item.Source.Substring(item.Source.LastIndexOf('.'));
                         }
 
                         // Icons are cached by extension, so each extension is extracted once and
                         // later files reuse its index.
-                        if (!imgs.Images.ContainsKey(extention))
+                        if (!imgs.Images.ContainsKey(extension))
                         {
-                            imgs.Images.Add(extention, IconFinder.GetFileIcon(extention, false)); //using the icon extractor here
+                            imgs.Images.Add(extension, IconFinder.GetFileIcon(extension, false)); //using the icon extractor here
                             index = imgs.Images.Count - 1;
                         }
                         else
                         {
-                            index = imgs.Images.IndexOfKey(extention);
+                            index = imgs.Images.IndexOfKey(extension);
                         }
 
                         if (item.Versions.Count > 0)
@@ -416,7 +416,7 @@ namespace WelneVik
                 // A non-empty list leads through SetSource to the header-click handler with null,
                 // which sorts by name and binds.
                 Invoke((MethodInvoker)(() => _DeleteList = deleteList));
-                SetSource(_DeleteList.Count > 0 ? true : false);
+                SetSource(_DeleteList.Count > 0);
 
             }
             catch (Exception)
@@ -455,7 +455,7 @@ namespace WelneVik
                     lblNoItems.SendToBack();
                     dgDeleted.DataSource = null;
                     dgDeleted.ResetBindings();
-                    dgSearch_ColumnHeaderMouseClick(dgDeleted, null);
+                    dgDeleted_ColumnHeaderMouseClick(dgDeleted, null);
                 }
                 else
                 {
@@ -486,7 +486,7 @@ namespace WelneVik
             dgDeleted.EndEdit();
         }
 
-        private void dataGridView1_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        private void dgDeleted_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
             if (!dataBindingComplete)
                 return;
@@ -645,7 +645,7 @@ namespace WelneVik
                 // unchecked, all become unchecked, otherwise all become checked. For example, 3
                 // selected with 2 checked become all unchecked, and 2 selected with 1 checked
                 // become all checked.
-                bool val = trueCount > falseCount ? false : true;
+                bool val = trueCount <= falseCount;
                 for (int i = 0; i < dgDeleted.SelectedRows.Count; i++)
                 {
                     dgDeleted.SelectedRows[i].Cells["Check"].Value = val;
@@ -659,7 +659,7 @@ namespace WelneVik
             }
         }
 
-        private void dgSearch_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        private void dgDeleted_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             try
             {
@@ -859,7 +859,7 @@ namespace WelneVik
             // The list is unbound before it is rebound through SetSource. With an empty list,
             // SetSource shows the no-items label instead.
             dgDeleted.DataSource = null;
-            SetSource(_DeleteList.Count > 0 ? true : false);
+            SetSource(_DeleteList.Count > 0);
 
             //update Queue.xml nad QueueGUI.xml here by adding "exclude=1"
             UpdateQueueFile("Queue.xml", files);
@@ -887,15 +887,15 @@ namespace WelneVik
             Application.Exit();
         }
 
-        #region Command Line Agrs
+        #region Command Line Args
 
         public void ExecuteAction(string args = "")
         {
             _commandLine = new Arguments(CommandLineToArgs(args));
-            DoExcuteAction(false);
+            DoExecuteAction(false);
         }
 
-        private void DoExcuteAction(bool bNewInstance = true)
+        private void DoExecuteAction(bool bNewInstance = true)
         {
             if (_commandLine == null)
             {
@@ -935,7 +935,7 @@ namespace WelneVik
             }
         }
 
-        #endregion Command Line Agrs
+        #endregion Command Line Args
 
 
         protected override void WndProc(ref Message m)
@@ -953,10 +953,10 @@ namespace WelneVik
                     MessageHelper.Restore(this);
                     TopMost = true;
 
-                    var topMostTimers = new System.Timers.Timer(2000d);
-                    topMostTimers.Elapsed += topMostTimers_Elapsed;
-                    topMostTimers.AutoReset = false;
-                    topMostTimers.Start();
+                    var topMostTimer = new System.Timers.Timer(2000d);
+                    topMostTimer.Elapsed += topMostTimers_Elapsed;
+                    topMostTimer.AutoReset = false;
+                    topMostTimer.Start();
                     break;
                 }
                 case WM_QUERYENDSESSION:
@@ -967,9 +967,7 @@ namespace WelneVik
                     break;
                 case WM_POWERBROADCAST:
                 {
-                    var wParam = m.WParam;
-                    var tParam = wParam.ToInt32();
-                    if (tParam == PBT_APMSUSPEND) //suspend
+                    if (m.WParam.ToInt32() == PBT_APMSUSPEND) //suspend
                     {
                         ExitApp(false);
                     }
@@ -1011,10 +1009,10 @@ namespace WelneVik
             BringToFront();
             TopMost = true;
 
-            var topMostTimers = new System.Timers.Timer(2000d);
-            topMostTimers.Elapsed += topMostTimers_Elapsed;
-            topMostTimers.AutoReset = false;
-            topMostTimers.Start();
+            var topMostTimer = new System.Timers.Timer(2000d);
+            topMostTimer.Elapsed += topMostTimers_Elapsed;
+            topMostTimer.AutoReset = false;
+            topMostTimer.Start();
 
             // The grid loads on a worker thread so the window and loader stay responsive.
             Thread t = new Thread(LoadGrid);
@@ -1073,8 +1071,8 @@ namespace WelneVik
 
             // The restore runs on a worker so waiting for the helper program does not block the
             // UI.
-            Thread startPrevThread = new Thread(() => DoRestore(sXmlPath));
-            startPrevThread.Start();
+            Thread restoreThread = new Thread(() => DoRestore(sXmlPath));
+            restoreThread.Start();
         }
 
         private void DoRestore(string xmlPath)
