@@ -53,8 +53,8 @@ namespace BackupSummary
         private delegate void BuildStatChartDelegate(Dictionary<DateTime, UInt64> statGroups, StatGroup groupType);
         private delegate void BuildBreakDownChartDelegate(SortedDictionary<ulong, StatisticsUI> breakDown);
         private delegate void ShowHistoryDelegate(List<NetHelpers.FileInfo> files, bool reset);
-        private delegate void ViodDelegate();
-        private delegate void ViodBoolDelegate(bool isNotEmpty);
+        private delegate void VoidDelegate();
+        private delegate void VoidBoolDelegate(bool isNotEmpty);
 
         private DBManager _dbManager = null;
         private DBManager _dbManagerHis = null;
@@ -75,7 +75,7 @@ namespace BackupSummary
         private Font _itemFontBold;
         private string fontFamily;
         private string _Result;
-        private List<SearchItem> reslt = new List<SearchItem>();
+        private List<SearchItem> _resultList = new List<SearchItem>();
         private Dictionary<long, TimelineFile> _resultDic = new Dictionary<long, TimelineFile>();
         private DateTime _startTime = new DateTime();
         private ImageList imgs = new ImageList();
@@ -181,7 +181,7 @@ namespace BackupSummary
         {
             if (InvokeRequired)
             {
-                Invoke(new ViodBoolDelegate(ShowLoader), b);
+                Invoke(new VoidBoolDelegate(ShowLoader), b);
                 return;
             }
             lblLoading.Visible = b;

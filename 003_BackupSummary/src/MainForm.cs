@@ -140,8 +140,6 @@ namespace BackupSummary
             if (linkLabel.Name != lnkSpecificRange.Name)
             {
                 AbortHistoryPopulation();
-                BackgroundWorker Worker = new BackgroundWorker();
-                Worker.RunWorkerAsync();
                 _populateHistoryThread = new Thread(() => PopulateHistory(_minRange, _maxRange, PagerDirection.First, true));
                 _populateHistoryThread.Start();
             }
@@ -158,7 +156,7 @@ namespace BackupSummary
         /// <param name="Name">backup name</param>
         /// <param name="Date"> backup date </param>
         /// <param name="Path">backup path</param>
-        private Control CreateListItem(string Name, DateTime Date, string Path, bool AddSeperator = true)
+        private Control CreateListItem(string Name, DateTime Date, string Path, bool AddSeparator = true)
 		{
             var panel = new Panel { BorderStyle = BorderStyle.None, Width = 530 };
 
@@ -170,7 +168,7 @@ namespace BackupSummary
 			pnlLine.Location = new System.Drawing.Point(panel.Width / 2 - 240, panel.Height - 10);
 			pnlLine.Tag = Path;
 			pnlLine.BringToFront();
-			if (!AddSeperator)
+			if (!AddSeparator)
 			    pnlLine.Visible = false;
 
 			var lblName = new Label();
@@ -605,7 +603,7 @@ namespace BackupSummary
                 // Mono's grid keeps the list's old position when the same list is bound again, and
                 // throws once the list is shorter: a new binding context starts it afresh.
                 dgSearch.BindingContext = new BindingContext();
-                dgSearch.DataSource = reslt;
+                dgSearch.DataSource = _resultList;
                 dgSearch.ClearSelection();
             }
             lblFound.Visible = true;
@@ -626,22 +624,22 @@ namespace BackupSummary
             try
             {
                 _startTime = DateTime.Now;
-                this.dgSearch.Invoke(new ViodDelegate(DesetSource));
+                this.dgSearch.Invoke(new VoidDelegate(DesetSource));
 
                 _resultDic.Clear();
 
-                string _DBPath;
+                string dbPath;
                 // If the configured index path is missing or not on disk, the path is rebuilt from
                 // the ApplicationData folder plus _DB_Path.
                 if (string.IsNullOrEmpty(_dbPath) || !File.Exists(_dbPath))
                 {
-                    _DBPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-                    _DBPath += _DB_Path;
+                    dbPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                    dbPath += _DB_Path;
                 }
                 else
-                    _DBPath = _dbPath;
+                    dbPath = _dbPath;
 
-                foreach (var file in DBManager.Search(sQuery, _DBPath))
+                foreach (var file in DBManager.Search(sQuery, dbPath))
                 {
                     // Rows with the same Uuid are folded into one entry per file. The entry kept
                     // is the one with the newest LatestIBackUp, and every other row becomes one of
@@ -659,14 +657,13 @@ namespace BackupSummary
                     }
                 }
 
-                reslt.Clear();
+                _resultList.Clear();
 
                 foreach (var file in _resultDic.Values)
                 {
                     int imKey = 0;
                     int imgKeyVers = 2;
-                    int imgKeyVerArow = 3;
-                    int imgKeyExten;
+                    int imgKeyVerArrow = 3;
                     string fileExten = "NoExtention";
 
                     // The extension is taken from the last dot, including the dot, e.g.
@@ -680,19 +677,19 @@ namespace BackupSummary
                     if (!imgs.Images.ContainsKey(fileExten))
                     {
                         imgs.Images.Add(fileExten, IconFinder.GetFileIcon(fileExten));
-                        imgKeyExten = imKey = imgs.Images.Count - 1;
+                        imKey = imgs.Images.Count - 1;
                     }
                     else
-                        imgKeyExten = imKey = imgs.Images.IndexOfKey(fileExten);
+                        imKey = imgs.Images.IndexOfKey(fileExten);
 
                     // Files with stored versions switch both version image keys to 0, so the grid
                     // shows a different marker for them than for single-version files.
                     if (file.Versions.Count != 0)
                     {
-                        imgKeyVerArow = 0;
+                        imgKeyVerArrow = 0;
                         imgKeyVers = 0;
                     }
-                    reslt.Add(new SearchItem
+                    _resultList.Add(new SearchItem
                     (
                       imgs.Images[imgKeyVers],
                       imgs.Images[imKey],
@@ -700,10 +697,10 @@ namespace BackupSummary
                       Helpers.SizeFormat((UInt64)file.LatestSize),
                       DateTime.FromFileTime(file.LatestModificationDate).ToString(),
                       file.Uuid.ToString(),
-                      imgKeyVerArow,
+                      imgKeyVerArrow,
                       file.VersionNum,
                       file.LatestSize,
-                      imgKeyExten,
+                      imKey,
                       imgs.Images[3],
                       file.Source.Substring(file.Source.LastIndexOf('\\') + 1),
                       file.Source,
@@ -716,12 +713,12 @@ namespace BackupSummary
                     this.dgSearch.AutoGenerateColumns = false;
                     bool isNotEmpty = _resultDic.Values.Count != 0;
                     SetSource(isNotEmpty);
-                    // The grid rows are assumed to line up one to one with reslt, so the row index is
-                    // used to find the item and its Uuid to fetch the full source path for the
-                    // tooltip.
+                    // The grid rows are assumed to line up one to one with _resultList, so the row
+                    // index is used to find the item and its Uuid to fetch the full source path for
+                    // the tooltip.
                     foreach (DataGridViewRow row in dgSearch.Rows)
                     {
-                        row.Cells[1].ToolTipText = _resultDic[long.Parse(reslt[row.Index].Uuid)].Source;
+                        row.Cells[1].ToolTipText = _resultDic[long.Parse(_resultList[row.Index].Uuid)].Source;
                     }
                 });
             }
@@ -772,7 +769,7 @@ namespace BackupSummary
                     StatisticsUI ui = new StatisticsUI();
 
                     bool browsersFlag = false;
-					bool WinVerFlag = false;
+					bool contactsFlag = false;
 
 
                     string profileName = p.Value.ProfileName;
@@ -789,7 +786,7 @@ namespace BackupSummary
                     }
 					else if (String.Compare(profileName, ID_INTERNALLABEL_CONTACTS, true) == 0 || String.Compare(profileName, ID_INTERNALLABEL_LIVECONTACTS, true) == 0)
                     {
-						WinVerFlag = true;
+						contactsFlag = true;
                         isContactsContacts = true;
                     }
 					else
@@ -799,11 +796,11 @@ namespace BackupSummary
 					// Removed bytes are subtracted from the unique total, clamped at zero so the
 					// unsigned result never wraps; e.g. 800 unique and 900 removed gives 0, not a
 					// huge number.
-					ulong profileBackupSize = (ulong)(p.Value.TotalSizeUniqueAll > p.Value.TotalSizeRemoved ? p.Value.TotalSizeUniqueAll - p.Value.TotalSizeRemoved : 0);
+					ulong profileBackupSize = p.Value.TotalSizeUniqueAll > p.Value.TotalSizeRemoved ? p.Value.TotalSizeUniqueAll - p.Value.TotalSizeRemoved : 0;
 
                     if (browsersFlag)
                         browserUisBookmarks.Size += profileBackupSize;
-                    else if (WinVerFlag)
+                    else if (contactsFlag)
                         browserUisContacts.Size += profileBackupSize;
                     else
                     {
