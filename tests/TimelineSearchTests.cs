@@ -58,7 +58,7 @@ namespace Suite.Tests
             Open();
             Search("rep");
             Assert.Equal("report.docx", Names());
-            var item = Get<System.Collections.Generic.List<SearchItem>>(_form, "reslt").Single();
+            var item = Get<System.Collections.Generic.List<SearchItem>>(_form, "_resultList").Single();
             Assert.Equal(SearchItem.Type.FileName, item.TYPE);
             Assert.Equal(2, item.VersionNum);
             Assert.Equal(2, Get<System.Collections.Generic.Dictionary<long, TimelineFile>>(_form, "_resultDic")[1].Versions.Count);

@@ -33,7 +33,7 @@ namespace TimelineSearch
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle3 = new System.Windows.Forms.DataGridViewCellStyle();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
-            this.panelRsulte = new System.Windows.Forms.Panel();
+            this.panelResult = new System.Windows.Forms.Panel();
             this.panelSearchBox = new System.Windows.Forms.Panel();
             this.lblLogo = new System.Windows.Forms.Panel();
             this.lblLogo1 = new System.Windows.Forms.Label();
@@ -52,7 +52,7 @@ namespace TimelineSearch
             this.panelResultBox = new System.Windows.Forms.Panel();
             this.lblLoading = new System.Windows.Forms.Label();
             this.RCMenu = new System.Windows.Forms.ContextMenuStrip();
-            this.rcmSave = new System.Windows.Forms.ToolStripMenuItem();
+            this.rcmOpen = new System.Windows.Forms.ToolStripMenuItem();
             this.rcmRestore = new System.Windows.Forms.ToolStripMenuItem();
             this.panelSearchControls = new CSharpCustomPanelControl.CustomPanel();
             this.lblSearch = new System.Windows.Forms.Label();
@@ -72,12 +72,12 @@ namespace TimelineSearch
             this.customPanel4.SuspendLayout();
             this.SuspendLayout();
             // 
-            // panelRsulte
+            // panelResult
             // 
-            this.panelRsulte.Location = new System.Drawing.Point(0, 0);
-            this.panelRsulte.Name = "panelRsulte";
-            this.panelRsulte.Size = new System.Drawing.Size(200, 100);
-            this.panelRsulte.TabIndex = 0;
+            this.panelResult.Location = new System.Drawing.Point(0, 0);
+            this.panelResult.Name = "panelResult";
+            this.panelResult.Size = new System.Drawing.Size(200, 100);
+            this.panelResult.TabIndex = 0;
             // 
             // panelSearchBox
             // 
@@ -290,16 +290,16 @@ namespace TimelineSearch
             // RCMenu
             // 
             this.RCMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.rcmSave,
+            this.rcmOpen,
             this.rcmRestore});
             this.RCMenu.Name = "RCMenu";
             // 
-            // rcmSave
+            // rcmOpen
             // 
-            this.rcmSave.Name = "rcmSave";
-            this.rcmSave.Size = new System.Drawing.Size(113, 22);
-            this.rcmSave.Text = "Open";
-            this.rcmSave.Click += new System.EventHandler(this.rcmSave_Click);
+            this.rcmOpen.Name = "rcmOpen";
+            this.rcmOpen.Size = new System.Drawing.Size(113, 22);
+            this.rcmOpen.Text = "Open";
+            this.rcmOpen.Click += new System.EventHandler(this.rcmOpen_Click);
             // 
             // rcmRestore
             // 
@@ -450,7 +450,7 @@ namespace TimelineSearch
         #region //Components
 
 
-        private System.Windows.Forms.Panel panelRsulte;
+        private System.Windows.Forms.Panel panelResult;
         private CSharpCustomPanelControl.CustomPanel customPanel3;
         private System.Windows.Forms.Panel panelSearchBox;
         private System.Windows.Forms.DataGridView dtgResult;
@@ -461,7 +461,7 @@ namespace TimelineSearch
         private System.Windows.Forms.Panel panelResultBox;
         private System.Windows.Forms.ContextMenuStrip RCMenu;
         private System.Windows.Forms.ToolStripMenuItem rcmRestore;
-        private System.Windows.Forms.ToolStripMenuItem rcmSave;
+        private System.Windows.Forms.ToolStripMenuItem rcmOpen;
         private System.Windows.Forms.Label lblLoading;
 
 

@@ -32,7 +32,7 @@ namespace TimelineSearch
         /// These are the rows bound to the grid. Handlers index this list by grid row index, so it
         /// must be rebound after every insert, remove or sort.
         /// </summary>
-        List<SearchItem> reslt = new List<SearchItem>();
+        List<SearchItem> _resultList = new List<SearchItem>();
 
         DateTime _startTime = new DateTime();
         bool _isFirst = true;
@@ -87,14 +87,14 @@ namespace TimelineSearch
             _startTime = DateTime.Now;
             // Search runs on a worker thread, so grid changes go through Invoke. DesetSource also
             // shows lblLoading, which SearchCall uses to refuse overlapping searches.
-            dtgResult.Invoke(new ViodDelegate(DesetSource));
+            dtgResult.Invoke(new VoidDelegate(DesetSource));
             _resultDic.Clear();
             // The index path is %APPDATA% followed by _DB_Path, so a DB_Path setting must start
             // with a backslash.
-            String _dbPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-            _dbPath += _DB_Path;
+            String dbPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
+            dbPath += _DB_Path;
 
-            List<TimelineFile> timelineList = DBManager.Search((string)txtSearchQuery.Invoke(new Func<string>(() => txtSearchQuery.Text)), _dbPath);
+            List<TimelineFile> timelineList = DBManager.Search((string)txtSearchQuery.Invoke(new Func<string>(() => txtSearchQuery.Text)), dbPath);
 
             #region ..    This Is for FileName Search ..
             // Rows that share a Uuid are merged into one entry. The entry with the largest
@@ -130,13 +130,13 @@ namespace TimelineSearch
             }
             #endregion //This Is for FileName Search
 
-            reslt.Clear();
+            _resultList.Clear();
             foreach (var item in _resultDic.Values)
             {
                 int iconIndex = 0;
 
                 int type = 3;
-                int verticn = 2;
+                int versionIcon = 2;
                 string ext = "NoExtention";
                 if (item.Source.LastIndexOf('.') > item.Source.LastIndexOf('\\'))
                 {
@@ -144,17 +144,16 @@ namespace TimelineSearch
                     // It is the key for the icon cache.
                     ext = item.Source.Substring(item.Source.LastIndexOf('.'));
                 }
-                int Index;
                 // Each extension's icon is fetched once per process and appended after the four
                 // fixed images.
                 if (!imgs.Images.ContainsKey(ext))
                 {
                     imgs.Images.Add(ext, IconFinder.GetFileIcon(ext, false));// get icon  
-                    iconIndex = Index = imgs.Images.Count - 1;
+                    iconIndex = imgs.Images.Count - 1;
                 }
                 else
                 {
-                    iconIndex = Index = imgs.Images.IndexOfKey(ext);
+                    iconIndex = imgs.Images.IndexOfKey(ext);
                 }
 
                 // Only files with earlier versions get the expand image (index 0) and type 0.
@@ -162,12 +161,12 @@ namespace TimelineSearch
                 if (item.Versions.Count != 0)
                 {
                     type = 0;
-                    verticn = 0;
+                    versionIcon = 0;
                 }
                 // The display name is the text after the last backslash, for example
                 // "C:\docs\a.txt" gives "a.txt". With no backslash, LastIndexOf gives -1, so the
                 // whole string is used.
-                reslt.Add(new SearchItem(imgs.Images[verticn], imgs.Images[iconIndex], item.Source.Substring(item.Source.LastIndexOf('\\') + 1), GetSize(item.LatestSize), DateTime.FromFileTime(item.LatestModificationDate).ToString(), item.Uuid.ToString(), type, item.VersionNum, item.LatestSize, Index, imgs.Images[3], item.Source.Substring(item.Source.LastIndexOf('\\') + 1), item.Source));
+                _resultList.Add(new SearchItem(imgs.Images[versionIcon], imgs.Images[iconIndex], item.Source.Substring(item.Source.LastIndexOf('\\') + 1), GetSize(item.LatestSize), DateTime.FromFileTime(item.LatestModificationDate).ToString(), item.Uuid.ToString(), type, item.VersionNum, item.LatestSize, iconIndex, imgs.Images[3], item.Source.Substring(item.Source.LastIndexOf('\\') + 1), item.Source));
             }
 
             // The grid is set on the UI thread.
@@ -181,7 +180,7 @@ namespace TimelineSearch
                 // parsed back to a number.
                 foreach (DataGridViewRow row in dtgResult.Rows)
                 {
-                    row.Cells[1].ToolTipText = _resultDic[long.Parse(reslt[row.Index].Uuid)].Source;
+                    row.Cells[1].ToolTipText = _resultDic[long.Parse(_resultList[row.Index].Uuid)].Source;
                 }
             });
         }
@@ -196,7 +195,7 @@ namespace TimelineSearch
                 // Mono's grid keeps the list's old position when the same list is bound again, and
                 // throws once the list is shorter: a new binding context starts it afresh.
                 dtgResult.BindingContext = new BindingContext();
-                dtgResult.DataSource = reslt;
+                dtgResult.DataSource = _resultList;
                 dtgResult.ClearSelection();
             }
             lblLoading.Visible = false;
@@ -214,7 +213,7 @@ namespace TimelineSearch
         }
         #endregion //Set/Deset Source
 
-        private delegate void ViodDelegate();
+        private delegate void VoidDelegate();
 
         #region ..  DataGrid Events ..
 
@@ -225,7 +224,7 @@ namespace TimelineSearch
             // _isFirstTxtBoxEnter stops the first focus from wiping the query.
             for (int i = 1; i < arguments.Length - 1; i = i + 1)
             {
-                if (arguments[i].ToString().ToLower() == "-s")
+                if (arguments[i].ToLower() == "-s")
                 {
                     _isFirstTxtBoxEnter = false;
                     txtSearchQuery.Text = arguments[i + 1];
@@ -242,11 +241,11 @@ namespace TimelineSearch
                 if ((e.RowIndex >= 0) && (e.ColumnIndex == 0))
                 {
                     // Only clicks on column 0, the expand and collapse image, toggle a group.
-                    if (reslt[e.RowIndex].TYPE == SearchItem.Type.FileName)
+                    if (_resultList[e.RowIndex].TYPE == SearchItem.Type.FileName)
                     {
                         expand(e.RowIndex);
                     }
-                    else if (reslt[e.RowIndex].TYPE == SearchItem.Type.Latest)
+                    else if (_resultList[e.RowIndex].TYPE == SearchItem.Type.Latest)
                         collapse(e.RowIndex);
                 }
             }
@@ -262,10 +261,10 @@ namespace TimelineSearch
             // Column 6 is the hidden Uuid column.
             Int64 item = Int64.Parse(dtgResult[6, rowIndx].Value.ToString());
 
-            reslt[rowIndx].TYPE = SearchItem.Type.Latest;
-            reslt[rowIndx].Version = imgs.Images[1];
+            _resultList[rowIndx].TYPE = SearchItem.Type.Latest;
+            _resultList[rowIndx].Version = imgs.Images[1];
             // collapse strips this suffix again with Replace.
-            reslt[rowIndx].Name = reslt[rowIndx].Name + " (Latest)";
+            _resultList[rowIndx].Name = _resultList[rowIndx].Name + " (Latest)";
             TimelineFile tf = _resultDic[item];
             // Each version is inserted directly below the parent row, so the rows appear in the
             // reverse order of tf.Versions.
@@ -273,13 +272,13 @@ namespace TimelineSearch
             {
                 // VersionNum is shown plus one, so VersionNum 0 is labelled "Version (1)". Version
                 // rows carry an empty Source and the parent's RealName and icon index.
-                reslt.Insert(rowIndx + 1, new SearchItem(imgs.Images[2], imgs.Images[2], "Version (" + (version.VersionNum + 1).ToString() + ")", GetSize(version.Size), DateTime.FromFileTime(version.ModificationDate).ToString(), dtgResult[6, rowIndx].Value.ToString(), 2, version.VersionNum, version.Size, reslt[rowIndx].RealIconIndex, imgs.Images[3], reslt[rowIndx].RealName, ""));
+                _resultList.Insert(rowIndx + 1, new SearchItem(imgs.Images[2], imgs.Images[2], "Version (" + (version.VersionNum + 1).ToString() + ")", GetSize(version.Size), DateTime.FromFileTime(version.ModificationDate).ToString(), dtgResult[6, rowIndx].Value.ToString(), 2, version.VersionNum, version.Size, _resultList[rowIndx].RealIconIndex, imgs.Images[3], _resultList[rowIndx].RealName, ""));
             }
             // A List raises no change notifications, so the grid is unbound and rebound to show
             // the inserted rows. Assigning the same list again without the null step may not
             // refresh it.
             dtgResult.DataSource = null;
-            dtgResult.DataSource = reslt;
+            dtgResult.DataSource = _resultList;
             try
             {
                 dtgResult.Rows[rowIndx].DefaultCellStyle.Font = new Font(this.Font, FontStyle.Bold);
@@ -296,18 +295,18 @@ namespace TimelineSearch
             int indx = dtgResult.FirstDisplayedScrollingRowIndex;
             // There is no increment. Removing a row shifts the next one into i, and the loop stops
             // at the first non-Version row or the end of the list.
-            for (int i = rowIndx + 1; (i < reslt.Count); )
+            for (int i = rowIndx + 1; (i < _resultList.Count); )
             {
-                if (reslt[i].TYPE != SearchItem.Type.Version)
+                if (_resultList[i].TYPE != SearchItem.Type.Version)
                     break;
                 else
-                    reslt.Remove(reslt[i]);
+                    _resultList.Remove(_resultList[i]);
             }
-            reslt[rowIndx].TYPE = SearchItem.Type.FileName;
-            reslt[rowIndx].Version = imgs.Images[0];
-            reslt[rowIndx].Name = reslt[rowIndx].Name.Replace(" (Latest)", "");
+            _resultList[rowIndx].TYPE = SearchItem.Type.FileName;
+            _resultList[rowIndx].Version = imgs.Images[0];
+            _resultList[rowIndx].Name = _resultList[rowIndx].Name.Replace(" (Latest)", "");
             dtgResult.DataSource = null;
-            dtgResult.DataSource = reslt;
+            dtgResult.DataSource = _resultList;
             dtgResult.FirstDisplayedScrollingRowIndex = indx;
         }
 
@@ -346,13 +345,13 @@ namespace TimelineSearch
                 if (e.KeyCode == Keys.Right)
                 {
                     if (dtgResult.SelectedRows[0].Index >= 0)
-                        if (reslt[dtgResult.SelectedRows[0].Index].TYPE == SearchItem.Type.FileName)
+                        if (_resultList[dtgResult.SelectedRows[0].Index].TYPE == SearchItem.Type.FileName)
                             expand(dtgResult.SelectedRows[0].Index);
                 }
                 else if (e.KeyCode == Keys.Left)
                 {
                     if (dtgResult.SelectedRows[0].Index >= 0)
-                        if (reslt[dtgResult.SelectedRows[0].Index].TYPE == SearchItem.Type.Latest)
+                        if (_resultList[dtgResult.SelectedRows[0].Index].TYPE == SearchItem.Type.Latest)
                             collapse(dtgResult.SelectedRows[0].Index);
                 }
                 else if (e.KeyCode == Keys.Space)
@@ -360,7 +359,7 @@ namespace TimelineSearch
                     e.Handled = true;
                     if (dtgResult.SelectedRows[0].Index >= 0)
                     {
-                        switch (reslt[dtgResult.SelectedRows[0].Index].TYPE)
+                        switch (_resultList[dtgResult.SelectedRows[0].Index].TYPE)
                         {
                             case SearchItem.Type.FileName:
                                 expand(dtgResult.SelectedRows[0].Index);
@@ -423,22 +422,22 @@ namespace TimelineSearch
                 // sorted away from their parent row.
                 for (int i = 0; i < dtgResult.Rows.Count; i++)
                 {
-                    if (reslt[i].TYPE == SearchItem.Type.Latest)
+                    if (_resultList[i].TYPE == SearchItem.Type.Latest)
                     {
-                        for (int j = i + 1; (j < reslt.Count); )
+                        for (int j = i + 1; (j < _resultList.Count); )
                         {
-                            if (reslt[j].TYPE != SearchItem.Type.Version)
+                            if (_resultList[j].TYPE != SearchItem.Type.Version)
                                 break;
                             else
-                                reslt.Remove(reslt[j]);
+                                _resultList.Remove(_resultList[j]);
                         }
 
-                        reslt[i].TYPE = SearchItem.Type.FileName;
-                        reslt[i].Version = imgs.Images[0];
-                        reslt[i].Name = reslt[i].Name.Replace(" (Latest)", "");
+                        _resultList[i].TYPE = SearchItem.Type.FileName;
+                        _resultList[i].Version = imgs.Images[0];
+                        _resultList[i].Name = _resultList[i].Name.Replace(" (Latest)", "");
                         dtgResult.DataSource = null;
                         dtgResult.BindingContext = new BindingContext(); // Mono, as in SetSource
-                        dtgResult.DataSource = reslt;
+                        dtgResult.DataSource = _resultList;
                         dtgResult.FirstDisplayedScrollingRowIndex = i;
                     }
                 }
@@ -478,15 +477,15 @@ namespace TimelineSearch
                         dtgResult.ClearSelection();
                         return;
                 }
-                // reslt.Sort() uses SearchItem's own comparison, so every item needs the mode
+                // _resultList.Sort() uses SearchItem's own comparison, so every item needs the mode
                 // before sorting.
-                foreach (SearchItem item in reslt)
+                foreach (SearchItem item in _resultList)
                 {
                     item.ComparisonMethod = _compareType;
                 }
-                reslt.Sort();
+                _resultList.Sort();
                 dtgResult.DataSource = null;
-                dtgResult.DataSource = reslt;
+                dtgResult.DataSource = _resultList;
                 dtgResult.ClearSelection();
             }
             catch
@@ -498,7 +497,7 @@ namespace TimelineSearch
 
         #region .. Contexst Menu Events ..
 
-        private void rcmSave_Click(object sender, EventArgs e)
+        private void rcmOpen_Click(object sender, EventArgs e)
         {
             Open();
         }
@@ -664,7 +663,7 @@ namespace TimelineSearch
 
                     // The backup client gets the file Uuid (-rf), the version (-rv) and the target
                     // folder (-rd). A drive root's backslash is doubled, so it doesn't escape the quote.
-                    Process.Start(str, string.Format(" -minst -rf \"{0}\" -rv {1} -rt 2 -rd \"{2}\"", reslt[dtgResult.SelectedRows[0].Index].Uuid, reslt[dtgResult.SelectedRows[0].Index].VersionNum, folderBrowserDialog1.SelectedPath.EndsWith("\\") ? folderBrowserDialog1.SelectedPath + "\\" : folderBrowserDialog1.SelectedPath));
+                    Process.Start(str, string.Format(" -minst -rf \"{0}\" -rv {1} -rt 2 -rd \"{2}\"", _resultList[dtgResult.SelectedRows[0].Index].Uuid, _resultList[dtgResult.SelectedRows[0].Index].VersionNum, folderBrowserDialog1.SelectedPath.EndsWith("\\") ? folderBrowserDialog1.SelectedPath + "\\" : folderBrowserDialog1.SelectedPath));
                 }
             }
             catch (Exception ex)
@@ -682,29 +681,29 @@ namespace TimelineSearch
                 // because File.Delete refuses read-only files. Failures here are ignored.
                 try
                 {
-                    string fileName = System.Environment.GetEnvironmentVariable("temp") + "\\" + reslt[dtgResult.SelectedRows[0].Index].RealName;
+                    string fileName = System.Environment.GetEnvironmentVariable("temp") + "\\" + _resultList[dtgResult.SelectedRows[0].Index].RealName;
                     if (File.Exists(fileName))
                     {
                         FileInfo fileInfo = new FileInfo(fileName);
                         fileInfo.IsReadOnly = false;
-                        File.Delete(System.Environment.GetEnvironmentVariable("temp") + "\\" + reslt[dtgResult.SelectedRows[0].Index].RealName);
+                        File.Delete(System.Environment.GetEnvironmentVariable("temp") + "\\" + _resultList[dtgResult.SelectedRows[0].Index].RealName);
                     }
                 }
                 catch { }
                 #endregion
                 // "$$P_WINTEMP$$" is passed literally as the -rd value.
-                string FirstActionArgument = string.Format(" -minst -rf \"{0}\" -rv {1} -rt 2 -rd \"{2}\" -rx", reslt[dtgResult.SelectedRows[0].Index].Uuid, reslt[dtgResult.SelectedRows[0].Index].VersionNum, "$$P_WINTEMP$$");
+                string FirstActionArgument = string.Format(" -minst -rf \"{0}\" -rv {1} -rt 2 -rd \"{2}\" -rx", _resultList[dtgResult.SelectedRows[0].Index].Uuid, _resultList[dtgResult.SelectedRows[0].Index].VersionNum, "$$P_WINTEMP$$");
                 string commandLine = string.Format(@"{0}\{1} {2}", Application.StartupPath, _exePath, FirstActionArgument);
 
                 // GenieCmdAgent.exe is launched with the full client command line as its
                 // parameters.
-                string args = string.Format(@"{0}\GenieCmdAgent.exe", Application.StartupPath);
+                string agentPath = string.Format(@"{0}\GenieCmdAgent.exe", Application.StartupPath);
 
                 ShellExecuteInfo info = new ShellExecuteInfo();
                 info.Directory = Application.StartupPath;
                 // ShellExecuteEx requires the structure size to be set before the call.
                 info.Size = Marshal.SizeOf(info);
-                info.File = args;
+                info.File = agentPath;
                 info.Parameters = commandLine;
                 info.Show = SW_RESTORE;
                 // SetLastError lets Win32Exception pick up the failure code for the message box.
@@ -809,9 +808,9 @@ namespace TimelineSearch
             {
                 EventLog.CreateEventSource("TimelineSearchExceptions", "Application");
             }
-            EventLog eventLogTest = new EventLog();
-            eventLogTest.Source = "TimelineSearchExceptions";
-            eventLogTest.WriteEntry(ex.Message + "\n\nStack Trace:\n" + ex.StackTrace);
+            EventLog eventLog = new EventLog();
+            eventLog.Source = "TimelineSearchExceptions";
+            eventLog.WriteEntry(ex.Message + "\n\nStack Trace:\n" + ex.StackTrace);
         }
         #endregion
     }
