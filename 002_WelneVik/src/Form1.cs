@@ -954,7 +954,7 @@ namespace WelneVik
                     TopMost = true;
 
                     var topMostTimer = new System.Timers.Timer(2000d);
-                    topMostTimer.Elapsed += topMostTimers_Elapsed;
+                    topMostTimer.Elapsed += topMostTimer_Elapsed;
                     topMostTimer.AutoReset = false;
                     topMostTimer.Start();
                     break;
@@ -997,7 +997,7 @@ namespace WelneVik
         /// <summary>
         /// This runs on a pool thread, so DisableTopMost marshals to the UI thread.
         /// </summary>
-        private void topMostTimers_Elapsed(object sender, ElapsedEventArgs e)
+        private void topMostTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             DisableTopMost();
         }
@@ -1010,7 +1010,7 @@ namespace WelneVik
             TopMost = true;
 
             var topMostTimer = new System.Timers.Timer(2000d);
-            topMostTimer.Elapsed += topMostTimers_Elapsed;
+            topMostTimer.Elapsed += topMostTimer_Elapsed;
             topMostTimer.AutoReset = false;
             topMostTimer.Start();
 

@@ -44,7 +44,7 @@ namespace NetHelpers {
     public static DateTime CTimeToDate(long CTime) {
       // CTime counts seconds since 1970 at 10,000,000 ticks each; the unspecified base is taken as
       // UTC, then shifted to local time.
-      TimeSpan t = TimeSpan.FromTicks(CTime * 10000000);
+      TimeSpan t = TimeSpan.FromTicks(CTime * TimeSpan.TicksPerSecond);
       DateTime d = new DateTime(1970, 1, 1).Add(t);
       return TimeZone.CurrentTimeZone.ToLocalTime(d);
     }
