@@ -161,16 +161,17 @@ namespace BackupSummary
         /// </summary>
         private void SetCorrespondingSummaryNavTick(LinkLabel chosen)
         {
-            foreach (LinkLabel link in SummaryLinks())
-            {
-                link.Enabled = true;
-                link.Font = link == chosen ? _itemFontBold : _itemFont;
-            }
+            SetNavTick(SummaryLinks(), chosen);
         }
 
         private void SetCorrespondingHistoryNavTick(LinkLabel chosen)
         {
-            foreach (LinkLabel link in HistoryLinks())
+            SetNavTick(HistoryLinks(), chosen);
+        }
+
+        private void SetNavTick(LinkLabel[] links, LinkLabel chosen)
+        {
+            foreach (LinkLabel link in links)
             {
                 link.Enabled = true;
                 link.Font = link == chosen ? _itemFontBold : _itemFont;
